@@ -1,0 +1,73 @@
+using System;
+using System.Linq;
+using GameStateManagement;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using OreSome;
+using Xunit;
+
+namespace OreSome.Tests
+{
+    /// <summary>
+    /// The one game of this test process, started as Program.Main starts it and stepped frame by frame.
+    /// </summary>
+    public class GameFixture : IDisposable
+    {
+        public OreSomeGame Game { get; }
+        public ScreenManager Screens { get; }
+
+        public GameFixture()
+        {
+            Game = new OreSomeGame();
+            Screens = Game.Components.OfType<ScreenManager>().First();
+            Step(3);
+        }
+
+        public void Step(int frames = 1)
+        {
+            for (int i = 0; i < frames; i++)
+                Game.RunOneFrame();
+        }
+
+        /// <summary>Steps until the condition holds, failing after the given number of frames.</summary>
+        public void StepUntil(Func<bool> condition, int maxFrames = 600)
+        {
+            for (int i = 0; i < maxFrames && !condition(); i++)
+                Game.RunOneFrame();
+            Assert.True(condition(), "condition not reached");
+        }
+
+        public GameScreen Top => Screens.GetScreens().Last();
+
+        /// <summary>Hands one fresh key press to a screen, as the screen manager would.</summary>
+        public static void Press(GameScreen screen, Keys key)
+        {
+            InputState input = new InputState();
+            input.CurrentKeyboardStates[0] = new KeyboardState(key);
+            screen.HandleInput(input);
+        }
+
+        /// <summary>Returns to the main menu from wherever the last test left the game.</summary>
+        public MainMenuScreen BackToMainMenu()
+        {
+            if (!(Top is MainMenuScreen))
+            {
+                if (Global.gScreen != null && Screens.GetScreens().Contains(Global.gScreen))
+                    Global.gScreen.RemoveGUI();
+                LoadingScreen.Load(Screens, false, null, new BackgroundScreen(), new MainMenuScreen());
+                StepUntil(() => Top is MainMenuScreen && Screens.GetScreens().Length == 2);
+            }
+            return (MainMenuScreen)Top;
+        }
+
+        public void Dispose()
+        {
+            Game.Dispose();
+        }
+    }
+
+    [CollectionDefinition("Game")]
+    public class GameCollection : ICollectionFixture<GameFixture>
+    {
+    }
+}
