@@ -1,5 +1,4 @@
 using System.IO;
-using Microsoft.Xna.Framework.GamerServices;
 
 namespace EasyStorage
 {

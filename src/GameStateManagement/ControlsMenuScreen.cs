@@ -2,7 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -148,7 +147,7 @@ namespace GameStateManagement
             }
 
             MouseState mouse = Mouse.GetState();
-            PlayerIndex player;
+            PlayerIndex player = PlayerIndex.One;
             // Cancel leaves the screen only when no entry is being edited. During an edit, it just
             // ends the edit.
             if (edit == null && input.IsMenuCancel(ControllingPlayer, out player))

@@ -2,7 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Storage;
@@ -131,10 +130,9 @@ namespace GameStateManagement
         void SavePlanMenuEntrySelected(object sender, PlayerIndexEventArgs e)
         {
             System.Windows.Forms.OpenFileDialog ofd = new System.Windows.Forms.OpenFileDialog();
-            string s = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
-            s = s.Substring(6);
+            string s = System.IO.Path.GetDirectoryName(AppContext.BaseDirectory);
             // Plans are looked for in the Plans folder beside the executable.
-            s += "\\Plans\\";
+            s += "/Plans/";
             ofd.InitialDirectory = s;
             ofd.Title = "Load Plan";
             ofd.Filter = "All Files (*.*)|*.*";

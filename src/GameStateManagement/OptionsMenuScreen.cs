@@ -251,13 +251,13 @@ namespace GameStateManagement
             if (!startingRes.Equals(currentResolution))
             {
                 System.Diagnostics.Process MyGameProc = new System.Diagnostics.Process();
-                MyGameProc.StartInfo.FileName = "OreSome.exe";
+                MyGameProc.StartInfo.FileName = Environment.ProcessPath;
                 MyGameProc.StartInfo.Arguments = "";
                 MyGameProc.StartInfo.LoadUserProfile = true;
                 MyGameProc.StartInfo.UseShellExecute = false;
                 // CodeBase is a file URI. After GetDirectoryName, for example "file:\C:\Games",
                 // Substring(6) leaves "C:\Games".
-                MyGameProc.StartInfo.WorkingDirectory = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).Substring(6);
+                MyGameProc.StartInfo.WorkingDirectory = AppContext.BaseDirectory;
                 MyGameProc.StartInfo.RedirectStandardOutput = true;
                 MyGameProc.Start();
                 // The new process is started before this one exits.

@@ -575,7 +575,7 @@ namespace OreSome
                 Vector2 effectPos = new Vector2(uBotList[i].botBody.Position.X + Global.cameraPosition.X,
                     uBotList[i].botBody.Position.Y + Global.cameraPosition.Y);
                 ExtendedParticleEffect.Trigger(uBotList[i].brake, ref effectPos,
-                    100f, uBotList[i].botBody.Rotation);
+                    100f, uBotList[i].botBody.Rotation, 0);
 
 
                 // Each call keeps 7/8 of the linear and angular velocity. For example, a speed of

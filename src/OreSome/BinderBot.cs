@@ -624,7 +624,7 @@ namespace OreSome
         public void ChangeMode()
         {
             // standard beam
-            if (!wallMode && !triggerMode && this.ResearchList.resList[19].isResearched)
+            if (!wallMode && !triggerMode && ResearchList.resList[19].isResearched)
             {
                 binding = new ProjectMercury.ParticleEffect();
                 binding = Global.content.Load<ParticleEffect>("Particles/bluebeamwall").DeepCopy();
@@ -645,7 +645,7 @@ namespace OreSome
                     }
                 }
             } // wall beam
-            else if (!triggerMode && this.ResearchList.resList[27].isResearched)
+            else if (!triggerMode && ResearchList.resList[27].isResearched)
             {
                 binding = new ProjectMercury.ParticleEffect();
                 binding = Global.content.Load<ParticleEffect>("Particles/bluebeamtrigger1").DeepCopy();

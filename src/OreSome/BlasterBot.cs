@@ -6,7 +6,6 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using FarseerPhysics.Dynamics;
@@ -80,11 +79,11 @@ namespace OreSome
         {
             singleTex = Global.content.Load<Texture2D>("Sprites/blasterbotsingle");
 
-            if (owner == Bot.BotOwner.OreQward){
+            if (owner == BotOwner.OreQward){
                 BOT_ASSETNAME = "Sprites/blasterbotqward";
-            } else if (owner == Bot.BotOwner.OreStruck) {
+            } else if (owner == BotOwner.OreStruck) {
                 BOT_ASSETNAME = "Sprites/blasterbotstruck";
-            } else if (owner == Bot.BotOwner.OreFull)
+            } else if (owner == BotOwner.OreFull)
             {
                 BOT_ASSETNAME = "Sprites/blasterbotfull";
             }
@@ -247,7 +246,7 @@ namespace OreSome
                         pl = new Vector2((float)Math.Sin(botBody.Rotation + (Math.PI / 2.0)) * plfloat,
                           -(float)Math.Cos(botBody.Rotation + (Math.PI / 2.0)) * plfloat) + pl;
 
-                        ExtendedParticleEffect.Trigger(greenLaser, ref pl, l, botBody.Rotation);
+                        ExtendedParticleEffect.Trigger(greenLaser, ref pl, l, botBody.Rotation, 0);
                         // hitBody can be null here when the ray hit nothing.
                         Damage.DamageBody(hitBody, 2, owner);
                         
@@ -266,7 +265,7 @@ namespace OreSome
                                 pl = new Vector2((float)Math.Sin(botBody.Rotation + (Math.PI / 2.0)) * plfloat,
                                   -(float)Math.Cos(botBody.Rotation + (Math.PI / 2.0)) * plfloat) + pl;
 
-                                ExtendedParticleEffect.Trigger(greenLaserSmall, ref pl, l, botBody.Rotation);
+                                ExtendedParticleEffect.Trigger(greenLaserSmall, ref pl, l, botBody.Rotation, 0);
                                 Damage.DamageBody(hitBody, 3, owner);
                             }
                         }

@@ -5,7 +5,6 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -284,7 +283,7 @@ namespace OreSome
                 
                     if (botEnemy)
                     {
-                        this.ApplyThrust(new Vector2((float)(Math.Sin(botBody.Rotation + (float)(MathHelper.PiOver2)) * BOT_SPEED), (float)(-Math.Cos(botBody.Rotation + (float)(MathHelper.PiOver2)) * BOT_SPEED)));
+                        this.ApplyThrust(new Vector2((float)(Math.Sin(botBody.Rotation + (float)(MathHelper.PiOver2)) * BOT_SPEED), (float)(-Math.Cos(botBody.Rotation + (float)(MathHelper.PiOver2)) * BOT_SPEED)), 0);
                     }
                 }
 

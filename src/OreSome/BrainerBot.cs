@@ -7,7 +7,6 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using FarseerPhysics.Dynamics;
@@ -103,14 +102,14 @@ namespace OreSome
 
             singleTex = Global.content.Load<Texture2D>("Sprites/brainerbotsingle");
 
-            if (owner == Bot.BotOwner.OreQward)
+            if (owner == BotOwner.OreQward)
             {
                 BOT_ASSETNAME = "Sprites/brainerbotqward";
             }
-            else if (owner == Bot.BotOwner.OreStruck)
+            else if (owner == BotOwner.OreStruck)
             {
                 BOT_ASSETNAME = "Sprites/brainerbotstruck";
-            } else if (owner == Bot.BotOwner.OreFull)
+            } else if (owner == BotOwner.OreFull)
             {
                 BOT_ASSETNAME = "Sprites/brainerbotfull";
             }

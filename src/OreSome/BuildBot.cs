@@ -330,7 +330,7 @@ namespace OreSome
             Random rand = new Random();
             Vector2 realModifier = spawnPosition + spawnModifier;
             List<Planetoid> pList = new List<Planetoid>();
-            pList = RegionGenerator.AddAsteroidField(pList, (int)realModifier.X, (int)realModifier.Y, 600, RegionGenerator.RegionType.Central);
+            pList = RegionGenerator.AddAsteroidField(pList, (int)realModifier.X, (int)realModifier.Y, 600, RegionGenerator.RegionType.Central, null);
             for (int i = 0; i < pList.Count; i++)
             {
                 pList[i].asteroidImpulse = spawnModifier * 800;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Mercury.Particles.Emitters;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
@@ -10,8 +9,6 @@ using Ruminate.GUI.Content;
 using Ruminate.Utils;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Mercury.Particles;
-using Mercury.Particles.Influencers;
 namespace OreSome
 {
     /// <summary>

@@ -4,14 +4,11 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.Media;
-using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
-using Microsoft.Devices.Sensors;
 using Vector2 = Microsoft.Xna.Framework.Vector2;
 
 using System.Collections; //requires for transring image array to/from device (phone)
@@ -34,7 +31,6 @@ using ProjectMercury.Renderers;
 using ProjectMercury.Emitters;
 
 
-using Extensions;
 using Ruminate.GUI.Framework;
 using Ruminate.GUI.Content;
 using Ruminate.Utils;
@@ -76,10 +72,10 @@ namespace OreSome
             // In this group only Speed loads the two "affect" effects. Anchor, Solar and Nuke get
             // theirs in the separate checks after the chain, and Hopper sets its hopper size
             // there.
-            if(FRAME_TYPE == OreSome.Frame.FrameType.Speed || FRAME_TYPE == OreSome.Frame.FrameType.Turret || FRAME_TYPE == OreSome.Frame.FrameType.TwoCommand || FRAME_TYPE == OreSome.Frame.FrameType.Solar || FRAME_TYPE == OreSome.Frame.FrameType.Anchor || FRAME_TYPE == OreSome.Frame.FrameType.Nuke ||
-               FRAME_TYPE == OreSome.Frame.FrameType.Hopper)
+            if(FRAME_TYPE == OreSome.FrameType.Speed || FRAME_TYPE == OreSome.FrameType.Turret || FRAME_TYPE == OreSome.FrameType.TwoCommand || FRAME_TYPE == OreSome.FrameType.Solar || FRAME_TYPE == OreSome.FrameType.Anchor || FRAME_TYPE == OreSome.FrameType.Nuke ||
+               FRAME_TYPE == OreSome.FrameType.Hopper)
             {
-               if(FRAME_TYPE == OreSome.Frame.FrameType.Speed)
+               if(FRAME_TYPE == OreSome.FrameType.Speed)
                {
                     frameeffect1 = new ParticleEffect();
                     frameeffect1 = theContentManager.Load<ParticleEffect>("Particles/affect").DeepCopy();
@@ -95,7 +91,7 @@ namespace OreSome
                 // wide collision box.
                 frameBody = BodyFactory.CreateRectangle(w, Size.Width - 20f, Size.Height, 1f, (this.Position - Global.cameraPosition));
             }
-            else if (FRAME_TYPE == OreSome.Frame.FrameType.Power || FRAME_TYPE == OreSome.Frame.FrameType.Block)
+            else if (FRAME_TYPE == OreSome.FrameType.Power || FRAME_TYPE == OreSome.FrameType.Block)
             {
                 powerEffect = new ParticleEffect();
                 powerEffect = theContentManager.Load<ParticleEffect>("Particles/powerlight").DeepCopy();
@@ -104,7 +100,7 @@ namespace OreSome
 
                 frameBody = BodyFactory.CreateRectangle(w, Size.Width - 20f, Size.Height, 1f, (this.Position - Global.cameraPosition));
             }
-            else if (FRAME_TYPE == OreSome.Frame.FrameType.BlackHole)
+            else if (FRAME_TYPE == OreSome.FrameType.BlackHole)
             {
                 // The BlackHole body is trimmed by 20 on both axes, where most types are trimmed
                 // on width only.
@@ -166,7 +162,7 @@ namespace OreSome
                     frameeffects.Add(temp);
                 }
             }
-            else if (FRAME_TYPE == OreSome.Frame.FrameType.Invulnerablity)
+            else if (FRAME_TYPE == OreSome.FrameType.Invulnerablity)
             {
                 frameBody = BodyFactory.CreateRectangle(w, Size.Width - 20f, Size.Height - 20f, 1f, (this.Position - Global.cameraPosition));
 
@@ -180,7 +176,7 @@ namespace OreSome
                 frameeffect2.LoadContent(theContentManager);
                 frameeffect2.Initialise();
             }
-            else if (FRAME_TYPE == OreSome.Frame.FrameType.Detector)
+            else if (FRAME_TYPE == OreSome.FrameType.Detector)
             {
                 frameeffect1 = new ParticleEffect();
                 frameeffect1 = theContentManager.Load<ParticleEffect>("Particles/affect").DeepCopy();
@@ -194,12 +190,12 @@ namespace OreSome
 
                 frameBody = BodyFactory.CreateRectangle(w, Size.Width - 20f, Size.Height, 1f, (this.Position - Global.cameraPosition));
             }
-            else if (FRAME_TYPE == OreSome.Frame.FrameType.Launcher)
+            else if (FRAME_TYPE == OreSome.FrameType.Launcher)
             {
                 // Launcher, Beacon, the zone types and LConnect are trimmed by only 10 in width.
                 frameBody = BodyFactory.CreateRectangle(w, Size.Width - 10f, Size.Height, 1f, (this.Position - Global.cameraPosition));
             }
-            else if(FRAME_TYPE == OreSome.Frame.FrameType.Beacon)
+            else if(FRAME_TYPE == OreSome.FrameType.Beacon)
             {
                 frameeffect1 = new ParticleEffect();
                 frameeffect1 = theContentManager.Load<ParticleEffect>("Particles/beaconring").DeepCopy();
@@ -213,7 +209,7 @@ namespace OreSome
 
                 frameBody = BodyFactory.CreateRectangle(w, Size.Width - 10f, Size.Height, 1f, (this.Position - Global.cameraPosition));
             }
-            else if (FRAME_TYPE == OreSome.Frame.FrameType.ConZone || FRAME_TYPE == OreSome.Frame.FrameType.AntiSpawn || FRAME_TYPE == OreSome.Frame.FrameType.AIZone)
+            else if (FRAME_TYPE == OreSome.FrameType.ConZone || FRAME_TYPE == OreSome.FrameType.AntiSpawn || FRAME_TYPE == OreSome.FrameType.AIZone)
             {
                 frameeffect1 = new ParticleEffect();
                 frameeffect1 = theContentManager.Load<ParticleEffect>("Particles/fieldeffect").DeepCopy();
@@ -222,7 +218,7 @@ namespace OreSome
 
                 frameBody = BodyFactory.CreateRectangle(w, Size.Width - 10f, Size.Height, 1f, (this.Position - Global.cameraPosition));
             }
-            else if(FRAME_TYPE == OreSome.Frame.FrameType.Recycler)
+            else if(FRAME_TYPE == OreSome.FrameType.Recycler)
             {
                 frameeffect1 = new ParticleEffect();
                 frameeffect1 = theContentManager.Load<ParticleEffect>("Particles/greenlasersmall").DeepCopy();
@@ -236,7 +232,7 @@ namespace OreSome
 
                 frameBody = BodyFactory.CreateRectangle(w, Size.Width - 20f, Size.Height, 1f, (this.Position - Global.cameraPosition));
             }
-            else if (FRAME_TYPE == OreSome.Frame.FrameType.Overloader)
+            else if (FRAME_TYPE == OreSome.FrameType.Overloader)
             {
                 frameBody = BodyFactory.CreateRectangle(w, Size.Width - 20f, Size.Height, 1f, (this.Position - Global.cameraPosition));
 
@@ -245,7 +241,7 @@ namespace OreSome
                 frameeffect1.LoadContent(theContentManager);
                 frameeffect1.Initialise();
             }
-            else if (FRAME_TYPE == OreSome.Frame.FrameType.Wall)
+            else if (FRAME_TYPE == OreSome.FrameType.Wall)
             {
                 frameBody = BodyFactory.CreateRectangle(w, Size.Width - 20f, Size.Height, 1f, (this.Position - Global.cameraPosition));
 
@@ -259,17 +255,17 @@ namespace OreSome
                 frameeffect2.LoadContent(theContentManager);
                 frameeffect2.Initialise();
             }
-            else if (FRAME_TYPE == OreSome.Frame.FrameType.DataBrain || FRAME_TYPE == OreSome.Frame.FrameType.Carrier)
+            else if (FRAME_TYPE == OreSome.FrameType.DataBrain || FRAME_TYPE == OreSome.FrameType.Carrier)
             {
                 frameBody = BodyFactory.CreateRectangle(w, Size.Width - 20f, Size.Height, 1f, (this.Position - Global.cameraPosition));
             }
-            else if (FRAME_TYPE == OreSome.Frame.FrameType.Mining)
+            else if (FRAME_TYPE == OreSome.FrameType.Mining)
             {
                 // The Mining body is 60 shorter than the sprite, so a 200 tall sprite gets a 140
                 // tall box.
                 frameBody = BodyFactory.CreateRectangle(w, Size.Width - 20f, Size.Height - 60, 1f, (this.Position - Global.cameraPosition));
             }
-            else if (FRAME_TYPE == OreSome.Frame.FrameType.Tractor)
+            else if (FRAME_TYPE == OreSome.FrameType.Tractor)
             {
                 frameeffect1 = new ParticleEffect();
                 frameeffect1 = theContentManager.Load<ParticleEffect>("Particles/bonderbeam").DeepCopy();
@@ -278,7 +274,7 @@ namespace OreSome
 
                 frameBody = BodyFactory.CreateRectangle(w, Size.Width - 20f, Size.Height, 1f, (this.Position - Global.cameraPosition));
             }
-            else if (FRAME_TYPE == OreSome.Frame.FrameType.Catapult)
+            else if (FRAME_TYPE == OreSome.FrameType.Catapult)
             {
                 // The plain texture is the default, and each BotOwner listed below swaps in its
                 // own variant.
@@ -342,11 +338,11 @@ namespace OreSome
                 piece3Rec = new Rectangle((int)piece3.Position.X, (int)piece3.Position.Y, 26, 80);
                 piece4Rec = new Rectangle((int)piece4.Position.X, (int)piece4.Position.Y, 26, 80);
             }
-            else if (FRAME_TYPE == OreSome.Frame.FrameType.JumpDrive || FRAME_TYPE == OreSome.Frame.FrameType.Engine || FRAME_TYPE == OreSome.Frame.FrameType.Ram || FRAME_TYPE == OreSome.Frame.FrameType.Bombard)
+            else if (FRAME_TYPE == OreSome.FrameType.JumpDrive || FRAME_TYPE == OreSome.FrameType.Engine || FRAME_TYPE == OreSome.FrameType.Ram || FRAME_TYPE == OreSome.FrameType.Bombard)
             {
                 frameBody = BodyFactory.CreateRectangle(w, Size.Width - 20f, Size.Height, 1f, (this.Position - Global.cameraPosition));
             }
-            else if (FRAME_TYPE == OreSome.Frame.FrameType.Claw)
+            else if (FRAME_TYPE == OreSome.FrameType.Claw)
             {
                 frameeffect1 = new ParticleEffect();
                 frameeffect1 = theContentManager.Load<ParticleEffect>("Particles/affect").DeepCopy();
@@ -470,22 +466,22 @@ namespace OreSome
 
                 frameBody.Rotation = 0.0f;
             }
-            else if (FRAME_TYPE == OreSome.Frame.FrameType.Freighter)
+            else if (FRAME_TYPE == OreSome.FrameType.Freighter)
             {
                 // Freighter sets a hopper size of 480 and uses the full width with 20 trimmed from
                 // the height. Hopper sets 360 further down.
                 FRAME_HOPPERSIZE = 480;
                 frameBody = BodyFactory.CreateRectangle(w, Size.Width, Size.Height - 20f, 1f, (this.Position - Global.cameraPosition));
             }
-            else if (FRAME_TYPE == OreSome.Frame.FrameType.LConnect)
+            else if (FRAME_TYPE == OreSome.FrameType.LConnect)
             {
                 frameBody = BodyFactory.CreateRectangle(w, Size.Width - 10f, Size.Height - 10f, 1f, (this.Position - Global.cameraPosition));
             }
-            else if (FRAME_TYPE == OreSome.Frame.FrameType.TConnect)
+            else if (FRAME_TYPE == OreSome.FrameType.TConnect)
             {
                 frameBody = BodyFactory.CreateRectangle(w, Size.Width - 20f, Size.Height - 10f, 1f, (this.Position - Global.cameraPosition));
             }
-            else if (FRAME_TYPE == OreSome.Frame.FrameType.Battle)
+            else if (FRAME_TYPE == OreSome.FrameType.Battle)
             {
                 // The hull outline is listed clockwise in screen coordinates, and the ear-clipping
                 // step below splits it into convex pieces. The outline must stay a simple polygon
@@ -566,7 +562,7 @@ namespace OreSome
                     turretList[i].turretBody.Rotation = (float)-(MathHelper.Pi / 2);
                 }
             }
-            else if (FRAME_TYPE == OreSome.Frame.FrameType.YConnect || FRAME_TYPE == OreSome.Frame.FrameType.Splitter)
+            else if (FRAME_TYPE == OreSome.FrameType.YConnect || FRAME_TYPE == OreSome.FrameType.Splitter)
             {
                 powerEffect = new ParticleEffect();
                 powerEffect = theContentManager.Load<ParticleEffect>("Particles/powerlight").DeepCopy();
@@ -589,7 +585,7 @@ namespace OreSome
                 frameBody = BodyFactory.CreateCompoundPolygon(Global.world, middleschematic, 1f);
                 frameBody.Position = Position - Global.cameraPosition;
             }
-            else if (FRAME_TYPE == OreSome.Frame.FrameType.FourConnect)
+            else if (FRAME_TYPE == OreSome.FrameType.FourConnect)
             {
                 Vertices middlepiece = new Vertices();
                 middlepiece.Add(new Vector2(-20, -70));
@@ -613,7 +609,7 @@ namespace OreSome
             // These checks come after the shape chain, so they add to or replace effects for their
             // types. For example, Anchor keeps its rectangle from the first group and gets its
             // anchor2 effects here.
-            if(FRAME_TYPE == OreSome.Frame.FrameType.Anchor)
+            if(FRAME_TYPE == OreSome.FrameType.Anchor)
             {
                 frameeffect1 = new ParticleEffect();
                 frameeffect1 = theContentManager.Load<ParticleEffect>("Particles/anchor2").DeepCopy();
@@ -626,7 +622,7 @@ namespace OreSome
                 frameeffect2.Initialise();
             }
 
-            if (FRAME_TYPE == OreSome.Frame.FrameType.Solar)
+            if (FRAME_TYPE == OreSome.FrameType.Solar)
             {
 
                 frameeffect1 = new ParticleEffect();
@@ -640,7 +636,7 @@ namespace OreSome
                 frameeffect2.Initialise();
             }
 
-            if (FRAME_TYPE == OreSome.Frame.FrameType.Nuke)
+            if (FRAME_TYPE == OreSome.FrameType.Nuke)
             {
 
                 frameeffect1 = new ParticleEffect();
@@ -649,7 +645,7 @@ namespace OreSome
                 frameeffect1.Initialise();
             }
 
-            if (FRAME_TYPE == OreSome.Frame.FrameType.JumpDrive)
+            if (FRAME_TYPE == OreSome.FrameType.JumpDrive)
             {
 
                 frameeffect1 = new ParticleEffect();
@@ -658,12 +654,12 @@ namespace OreSome
                 frameeffect1.Initialise();
             }
 
-            if (FRAME_TYPE == OreSome.Frame.FrameType.Hopper)
+            if (FRAME_TYPE == OreSome.FrameType.Hopper)
             {
                 FRAME_HOPPERSIZE = 360;
             }
 
-            if (FRAME_TYPE == OreSome.Frame.FrameType.Engine)
+            if (FRAME_TYPE == OreSome.FrameType.Engine)
             {
 
                 frameeffect1 = new ParticleEffect();
@@ -677,7 +673,7 @@ namespace OreSome
                 frameeffect2.Initialise();
             }
 
-            if (FRAME_TYPE == OreSome.Frame.FrameType.Ram)
+            if (FRAME_TYPE == OreSome.FrameType.Ram)
             {
 
                 frameeffect1 = new ParticleEffect();
@@ -686,7 +682,7 @@ namespace OreSome
                 frameeffect1.Initialise();
             }
 
-            if (FRAME_TYPE == OreSome.Frame.FrameType.Bombard)
+            if (FRAME_TYPE == OreSome.FrameType.Bombard)
             {
 
                 frameeffect1 = new ParticleEffect();
@@ -695,7 +691,7 @@ namespace OreSome
                 frameeffect1.Initialise();
             }
 
-            if (FRAME_TYPE == OreSome.Frame.FrameType.Mining)
+            if (FRAME_TYPE == OreSome.FrameType.Mining)
             {
 
                 frameeffect1 = new ParticleEffect();

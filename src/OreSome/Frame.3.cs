@@ -22,8 +22,6 @@ using Ruminate.GUI.Content;
 using Ruminate.GUI.Datums;
 using Ruminate.GUI.Framework;
 using Ruminate.TileMaps;
-using Crossroads;
-using fbDeprofiler;
 namespace OreSome
 {
     public partial class Frame : Sprite

@@ -8,7 +8,6 @@ using Microsoft.Xna.Framework;
 using FarseerPhysics.Dynamics.Joints;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.Media;
@@ -158,7 +157,7 @@ namespace OreSome
             else if (stasis == true)
             {
                 Vector2 actualPosition = new Vector2(frameBody.Position.X + cameraPositionX, frameBody.Position.Y + cameraPositionY);
-                ExtendedParticleEffect.Trigger(stasisEffect, ref actualPosition, 100, frameBody.Rotation);
+                ExtendedParticleEffect.Trigger(stasisEffect, ref actualPosition, 100, frameBody.Rotation, 0);
 
                 stasisCountdown--;
                 frameBody.IsStatic = true;
@@ -774,11 +773,11 @@ namespace OreSome
 
                             off = 20;
                             newvect = new Vector2(frameBody.Position.X + cameraPositionX, frameBody.Position.Y + cameraPositionY) + new Vector2((float)System.Math.Sin(frameBody.Rotation + Math.PI) * off, -(float)System.Math.Cos(frameBody.Rotation + Math.PI) * off);
-                            ExtendedParticleEffect.Trigger(frameeffect1, ref newvect, 40f, frameBody.Rotation);
+                            ExtendedParticleEffect.Trigger(frameeffect1, ref newvect, 40f, frameBody.Rotation, 0);
 
                             off = -20;
                             newvect = new Vector2(frameBody.Position.X + cameraPositionX, frameBody.Position.Y + cameraPositionY) + new Vector2((float)System.Math.Sin(frameBody.Rotation + Math.PI) * off, -(float)System.Math.Cos(frameBody.Rotation + Math.PI) * off);
-                            ExtendedParticleEffect.Trigger(frameeffect2, ref newvect, 40f, frameBody.Rotation);
+                            ExtendedParticleEffect.Trigger(frameeffect2, ref newvect, 40f, frameBody.Rotation, 0);
 
                             // With several stars in range the effects fire for each, but
                             // genCounter limits output to one green ore per 100 frames.
@@ -809,11 +808,11 @@ namespace OreSome
                 {
                     off = 20;
                     newvect = new Vector2(frameBody.Position.X + cameraPositionX, frameBody.Position.Y + cameraPositionY) + new Vector2((float)System.Math.Sin(frameBody.Rotation + Math.PI) * off, -(float)System.Math.Cos(frameBody.Rotation + Math.PI) * off);
-                    ExtendedParticleEffect.Trigger(frameeffect1, ref newvect, 40f, frameBody.Rotation);
+                    ExtendedParticleEffect.Trigger(frameeffect1, ref newvect, 40f, frameBody.Rotation, 0);
 
                     off = -20;
                     newvect = new Vector2(frameBody.Position.X + cameraPositionX, frameBody.Position.Y + cameraPositionY) + new Vector2((float)System.Math.Sin(frameBody.Rotation + Math.PI) * off, -(float)System.Math.Cos(frameBody.Rotation + Math.PI) * off);
-                    ExtendedParticleEffect.Trigger(frameeffect2, ref newvect, 40f, frameBody.Rotation);
+                    ExtendedParticleEffect.Trigger(frameeffect2, ref newvect, 40f, frameBody.Rotation, 0);
 
                     frameBody.LinearDamping = 1f;
                     frameBody.Mass = 30000f;
@@ -1670,7 +1669,7 @@ namespace OreSome
                 }
 
                 newvect = new Vector2(frameBody.Position.X + cameraPositionX, frameBody.Position.Y + cameraPositionY);
-                ExtendedParticleEffect.Trigger(frameeffect1, ref newvect, 5f, frameBody.Rotation);
+                ExtendedParticleEffect.Trigger(frameeffect1, ref newvect, 5f, frameBody.Rotation, 0);
             }
             #endregion NukePart
 

@@ -73,7 +73,7 @@ namespace OreSome
 
         public Body beaconTarget = null;
 
-        private int cannonOff = -130;
+        private float cannonOff = -130;
         private bool cannonUp = false;
 
         private int startupCountdown = 50;

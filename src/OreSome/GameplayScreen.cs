@@ -15,7 +15,6 @@ using ProjectMercury.Modifiers;
 using ProjectMercury.Renderers;
 using FarseerPhysics.Collision;
 using System.Diagnostics;
-using OreSome.HelperClasses;
 using Ruminate.GUI.Content;
 using Ruminate.GUI.Framework;
 using System.IO;
@@ -1841,7 +1840,7 @@ namespace OreSome
                 {
                     showMap = true;
                     ScreenManager.AddScreen(new MapScreen(), ControllingPlayer);
-                    Dock holder = null;
+                    Hardpoint holder = null;
                     for (int j = 0; j < Global.BotList.Count; j++)
                     {
                         if ((Global.BotList[j].GetType() == typeof(BuildBot) || Global.BotList[j].GetType() == typeof(BrainerBot)) 
@@ -2973,8 +2972,8 @@ namespace OreSome
                                         // CodeBase is a file URI. GetDirectoryName turns it into a
                                         // path starting with "file:\", and Substring(6) strips
                                         // that prefix to leave a plain directory.
-                                        string pathDir = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase).Substring(6);
-                                        pathDir = pathDir + "\\Plans\\" + ShipyardMenu.planCombo.Label;
+                                        string pathDir = System.IO.Path.GetDirectoryName(AppContext.BaseDirectory);
+                                        pathDir = pathDir + "/Plans/" + ShipyardMenu.planCombo.Label;
 
                                         // A plan is looked for directly under Plans and then under
                                         // Plans\Bases. If neither file exists, nothing is placed.
@@ -2985,8 +2984,8 @@ namespace OreSome
                                         }
                                         else
                                         {
-                                            pathDir = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase).Substring(6);
-                                            pathDir = pathDir + "\\Plans\\\\Bases\\" + ShipyardMenu.planCombo.Label;
+                                            pathDir = System.IO.Path.GetDirectoryName(AppContext.BaseDirectory);
+                                            pathDir = pathDir + "/Plans/Bases/" + ShipyardMenu.planCombo.Label;
 
                                             if (File.Exists(pathDir))
                                             {
@@ -2997,8 +2996,8 @@ namespace OreSome
                                     }
                                     else if (Global.showTrans == 2023)
                                     {
-                                        string pathDir = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase).Substring(6);
-                                        pathDir = pathDir + "\\Custom\\" + ShipyardMenu.customCombo.Label;
+                                        string pathDir = System.IO.Path.GetDirectoryName(AppContext.BaseDirectory);
+                                        pathDir = pathDir + "/Custom/" + ShipyardMenu.customCombo.Label;
 
 
                                         if (File.Exists(pathDir))

@@ -180,6 +180,10 @@ namespace OreSome
 
         public static BotOwner currentPlayer = BotOwner.Player1;
 
+        // Compared with Body.UserData (the beacon passes the player frame's body over). A fresh
+        // object matches no body until a player frame is stored here.
+        public static object playerFrame = new object();
+
         /// <summary>
         /// Save file names inside the EasyStorage container named by containerName. Changing them
         /// hides existing saves.

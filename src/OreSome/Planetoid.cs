@@ -1181,7 +1181,7 @@ namespace OreSome
                 ExtendedParticleEffect.Trigger(
                             planEffect,
                             ref pos,
-                            (int)(diameter*1.4));
+                            (int)(diameter*1.4), 0, 0);
             } 
 
 

@@ -86,24 +86,24 @@ namespace OreSome
             debrisCombo.LocationComponent.Size = new Vector2(130, 30);
 
             string path = Global.content.RootDirectory;
-            path += "\\Settlements\\";
+            path += "/Settlements/";
             // The file lists from Settlements and Debris feed a single dropdown, with settlements
             // first.
             string[] settlements = Directory.GetFiles(path);
 
             path = Global.content.RootDirectory;
-            path += "\\Debris\\";
+            path += "/Debris/";
             string[] debris = Directory.GetFiles(path);
 
             for (int i = 0; i < settlements.Length; i++)
             {
                 // Keeps the file name after the last backslash and drops a four-character
                 // extension, so "...\Settlements\frametown1.xnb" becomes "frametown1".
-                debrisCombo.items.Add(settlements[i].Substring(settlements[i].LastIndexOf("\\") + 1, settlements[i].Length - settlements[i].LastIndexOf("\\") - 1 - 4));
+                debrisCombo.items.Add(settlements[i].Substring(settlements[i].LastIndexOf("/") + 1, settlements[i].Length - settlements[i].LastIndexOf("/") - 1 - 4));
             }
             for (int i = 0; i < debris.Length; i++)
             {
-                debrisCombo.items.Add(debris[i].Substring(debris[i].LastIndexOf("\\") + 1, debris[i].Length - debris[i].LastIndexOf("\\") - 1 - 4));
+                debrisCombo.items.Add(debris[i].Substring(debris[i].LastIndexOf("/") + 1, debris[i].Length - debris[i].LastIndexOf("/") - 1 - 4));
             }
             panel.AddChild(debrisCombo);
 
@@ -123,28 +123,26 @@ namespace OreSome
             planCombo = new ComboBox(10, 210, "BaseAsteroid", null);
             planCombo.LocationComponent.Size = new Vector2(130, 30);
 
-            string s = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
+            string s = System.IO.Path.GetDirectoryName(AppContext.BaseDirectory);
             // Same CodeBase trimming as in LoadMenuScreen: Substring(6) removes the "file:\"
             // prefix.
-            s = s.Substring(6);
-            s += "\\Plans\\";
+            s += "/Plans/";
             // Directory.GetFiles throws if the folder is missing, which stops Setup part way
             // through.
             string[] shipyardPlans = Directory.GetFiles(s);
 
-            s = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
-            s = s.Substring(6);
-            s += "\\Plans\\Bases\\";
+            s = System.IO.Path.GetDirectoryName(AppContext.BaseDirectory);
+            s += "/Plans/Bases/";
             string[] basePlans = Directory.GetFiles(s);
 
             // Base plans come first in the list; plan names keep their extension.
             for (int i = 0; i < basePlans.Length; i++)
             {
-                planCombo.items.Add(basePlans[i].Substring(basePlans[i].LastIndexOf("\\") + 1, basePlans[i].Length - basePlans[i].LastIndexOf("\\") - 1));
+                planCombo.items.Add(basePlans[i].Substring(basePlans[i].LastIndexOf("/") + 1, basePlans[i].Length - basePlans[i].LastIndexOf("/") - 1));
             }
             for (int i = 0; i < shipyardPlans.Length; i++)
             {
-                planCombo.items.Add(shipyardPlans[i].Substring(shipyardPlans[i].LastIndexOf("\\") + 1, shipyardPlans[i].Length - shipyardPlans[i].LastIndexOf("\\") - 1));
+                planCombo.items.Add(shipyardPlans[i].Substring(shipyardPlans[i].LastIndexOf("/") + 1, shipyardPlans[i].Length - shipyardPlans[i].LastIndexOf("/") - 1));
             }
 
             panel.AddChild(planCombo);
@@ -152,14 +150,13 @@ namespace OreSome
             customCombo = new ComboBox(10, 250, "redball.png", null);
             customCombo.LocationComponent.Size = new Vector2(130, 30);
 
-            s = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase);
-            s = s.Substring(6);
-            s += "\\Custom\\";
+            s = System.IO.Path.GetDirectoryName(AppContext.BaseDirectory);
+            s += "/Custom/";
             string[] customFiles = Directory.GetFiles(s);
 
             for (int i = 0; i < customFiles.Length; i++)
             {
-                customCombo.items.Add(customFiles[i].Substring(customFiles[i].LastIndexOf("\\") + 1, customFiles[i].Length - customFiles[i].LastIndexOf("\\") - 1));
+                customCombo.items.Add(customFiles[i].Substring(customFiles[i].LastIndexOf("/") + 1, customFiles[i].Length - customFiles[i].LastIndexOf("/") - 1));
             }
             
             // The custom combo is shown only when the Custom folder has files, but it is added to

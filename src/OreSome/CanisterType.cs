@@ -1,0 +1,10 @@
+namespace OreSome
+{
+    public enum CanisterType
+    {
+        Ore,
+        Message,
+        Special,
+        Beacon
+    }
+}

@@ -1,0 +1,12 @@
+namespace OreSome
+{
+    public enum NebulaeType
+    {
+        Red,
+        Yellow,
+        Green,
+        Cyan,
+        Blue,
+        Purple
+    }
+}

@@ -1,0 +1,11 @@
+namespace OreSome
+{
+    public enum PlanetoidType
+    {
+        Planet,
+        Asteroid,
+        Meteor,
+        Comet,
+        Debris
+    }
+}

@@ -1,0 +1,10 @@
+namespace OreSome
+{
+    public enum StarColour
+    {
+        Yellow,
+        Red,
+        Blue,
+        Green
+    }
+}

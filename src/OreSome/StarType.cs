@@ -1,0 +1,9 @@
+namespace OreSome
+{
+    public enum StarType
+    {
+        Star,
+        Pulsar,
+        BlackHole
+    }
+}
