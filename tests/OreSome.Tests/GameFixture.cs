@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using GameStateManagement;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -34,7 +36,7 @@ namespace OreSome.Tests
         {
             for (int i = 0; i < maxFrames && !condition(); i++)
                 Game.RunOneFrame();
-            Assert.True(condition(), "condition not reached");
+            Assert.True(condition(), "condition not reached; screens: " + string.Join(", ", Screens.GetScreens().Select(s => s.GetType().Name + ":" + s.ScreenState)));
         }
 
         public GameScreen Top => Screens.GetScreens().Last();
@@ -47,8 +49,38 @@ namespace OreSome.Tests
             screen.HandleInput(input);
         }
 
+        /// <summary>
+        /// Holds the given keys down (none releases all) as the keyboard would: Keyboard.GetState reads them
+        /// until the next call.
+        /// </summary>
+        public static void HoldKeys(params Keys[] keys)
+        {
+            typeof(Keyboard).GetMethod("SetKeys", BindingFlags.Static | BindingFlags.NonPublic)
+                .Invoke(null, new object[] { new List<Keys>(keys) });
+        }
+
+        /// <summary>
+        /// Starts a new game (or the shipyard) from the main menu's own entry, and steps until the session runs.
+        /// A running session of the same kind is reused unless a fresh one is asked for.
+        /// </summary>
+        internal GameplayScreen StartSession(bool shipyard = false, bool fresh = false)
+        {
+            HoldKeys();
+            if (!fresh && Global.gScreen != null && Screens.GetScreens().Contains(Global.gScreen)
+                && Global.shipyard == shipyard && Top == Global.gScreen && Global.BotList.Count > 0 && Global.BotList[0] is BuildBot)
+                return Global.gScreen;
+            MainMenuScreen menu = BackToMainMenu();
+            StepUntil(() => menu.ScreenState == ScreenState.Active);
+            if (shipyard)
+                Press(menu, Keys.Down);
+            Press(menu, Keys.Enter);
+            StepUntil(() => Global.gScreen != null && Top == Global.gScreen && Global.gScreen.ScreenState == ScreenState.Active);
+            Assert.Equal(shipyard, Global.shipyard);
+            return Global.gScreen;
+        }
+
         /// <summary>Returns to the main menu from wherever the last test left the game.</summary>
-        public MainMenuScreen BackToMainMenu()
+        internal MainMenuScreen BackToMainMenu()
         {
             if (!(Top is MainMenuScreen))
             {
