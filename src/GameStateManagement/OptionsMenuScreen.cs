@@ -255,8 +255,7 @@ namespace GameStateManagement
                 MyGameProc.StartInfo.Arguments = "";
                 MyGameProc.StartInfo.LoadUserProfile = true;
                 MyGameProc.StartInfo.UseShellExecute = false;
-                // CodeBase is a file URI. After GetDirectoryName, for example "file:\C:\Games",
-                // Substring(6) leaves "C:\Games".
+                // The new process starts in the executable's folder.
                 MyGameProc.StartInfo.WorkingDirectory = AppContext.BaseDirectory;
                 MyGameProc.StartInfo.RedirectStandardOutput = true;
                 MyGameProc.Start();

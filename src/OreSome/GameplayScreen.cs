@@ -2969,14 +2969,12 @@ namespace OreSome
                                         {
                                             owner2 = BotOwner.OreFull;
                                         }
-                                        // CodeBase is a file URI. GetDirectoryName turns it into a
-                                        // path starting with "file:\", and Substring(6) strips
-                                        // that prefix to leave a plain directory.
+                                        // Plans are looked for beside the executable.
                                         string pathDir = System.IO.Path.GetDirectoryName(AppContext.BaseDirectory);
                                         pathDir = pathDir + "/Plans/" + ShipyardMenu.planCombo.Label;
 
                                         // A plan is looked for directly under Plans and then under
-                                        // Plans\Bases. If neither file exists, nothing is placed.
+                                        // Plans/Bases. If neither file exists, nothing is placed.
                                         if (File.Exists(pathDir))
                                         {
                                             SaveLoad.LoadBattleship(ShipyardMenu.planCombo.Label,

@@ -97,8 +97,8 @@ namespace OreSome
 
             for (int i = 0; i < settlements.Length; i++)
             {
-                // Keeps the file name after the last backslash and drops a four-character
-                // extension, so "...\Settlements\frametown1.xnb" becomes "frametown1".
+                // Keeps the file name after the last slash and drops a four-character
+                // extension, so ".../Settlements/frametown1.xnb" becomes "frametown1".
                 debrisCombo.items.Add(settlements[i].Substring(settlements[i].LastIndexOf("/") + 1, settlements[i].Length - settlements[i].LastIndexOf("/") - 1 - 4));
             }
             for (int i = 0; i < debris.Length; i++)
@@ -124,8 +124,6 @@ namespace OreSome
             planCombo.LocationComponent.Size = new Vector2(130, 30);
 
             string s = System.IO.Path.GetDirectoryName(AppContext.BaseDirectory);
-            // Same CodeBase trimming as in LoadMenuScreen: Substring(6) removes the "file:\"
-            // prefix.
             s += "/Plans/";
             // Directory.GetFiles throws if the folder is missing, which stops Setup part way
             // through.
