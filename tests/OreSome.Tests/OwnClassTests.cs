@@ -1,0 +1,208 @@
+using System;
+using System.Linq;
+using FarseerPhysics.Collision;
+using FarseerPhysics.Dynamics;
+using GameStateManagement;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Xunit;
+
+namespace OreSome.Tests
+{
+    [Collection("Game")]
+    public class OwnClassTests
+    {
+        readonly GameFixture game;
+
+        public OwnClassTests(GameFixture game)
+        {
+            this.game = game;
+        }
+
+        [Fact]
+        public void MapMenuGetRegionFindsTheSectorOfAPositionAsTheBotGeneratesIt()
+        {
+            game.StartSession(fresh: true);
+            game.Step(5);
+            Vector2 start = Global.BotList[0].botBody.Position;
+            Assert.Equal(1, MapMenu.terrainGenerated[13][13]);
+            Assert.Equal(RegionGenerator.RegionType.Central, MapMenu.GetRegion(start));
+
+            Assert.Equal(RegionGenerator.RegionType.Central, MapMenu.GetRegion(new Vector2(4999, -5001)));
+            Assert.Equal(RegionGenerator.RegionType.Badlands, MapMenu.GetRegion(new Vector2(15001, 15001)));
+            Assert.Equal(RegionGenerator.RegionType.Uncharted, MapMenu.GetRegion(new Vector2(50000, 0)));
+            Assert.Equal(RegionGenerator.RegionType.Endgame, MapMenu.GetRegion(new Vector2(0, -100000)));
+            Assert.Equal(RegionGenerator.RegionType.PortalWorld, MapMenu.GetRegion(new Vector2(130000, 0)));
+            Assert.Equal(RegionGenerator.RegionType.None, MapMenu.GetRegion(new Vector2(130000, 130000)));
+            Assert.Equal(RegionGenerator.RegionType.None, MapMenu.GetRegion(new Vector2(-135001, 0)));
+        }
+
+        [Fact]
+        public void EachOreKindTakesItsHealthPlusOneDrillContactsAndIsSizedByItsTexture()
+        {
+            game.StartSession();
+            BuildBot bot = Assert.IsType<BuildBot>(Global.BotList[0]);
+            var kinds = new (Func<Block> make, string asset, int health)[]
+            {
+                (() => { var b = new GreenOre(); b.LoadContent(Global.content, 0, 0); return b; }, "Sprites/greenblock", 0),
+                (() => { var b = new RedOre(); b.LoadContent(Global.content, 0, 0); return b; }, null, 0),
+                (() => { var b = new CyanOre(); b.LoadContent(Global.content, 0, 0); return b; }, null, 1),
+                (() => { var b = new PurpleOre(); b.LoadContent(Global.content, 0, 0); return b; }, null, 3),
+                (() => { var b = new WhiteOre(); b.LoadContent(Global.content, 0, 0); return b; }, null, 10),
+            };
+            var hopper = bot.Hopper.ToList();
+            try
+            {
+                foreach (var kind in kinds)
+                {
+                    bot.Hopper.Clear();
+                    Block block = kind.make();
+                    int contacts = 0;
+                    while (!block.isDestroyed && contacts < 20)
+                    {
+                        bot.Collide(block);
+                        contacts++;
+                    }
+                    Assert.Equal(kind.health + 1, contacts);
+                    Assert.Same(block, Assert.Single(bot.Hopper));
+                    if (kind.asset != null)
+                    {
+                        Texture2D tex = Global.content.Load<Texture2D>(kind.asset);
+                        Assert.Equal(new Rectangle(0, 0, tex.Width, tex.Height), block.Size);
+                    }
+                }
+            }
+            finally
+            {
+                bot.Hopper.Clear();
+                bot.Hopper.AddRange(hopper);
+            }
+        }
+
+        [Fact]
+        public void ActiveBattleFrameTurretTurnsToAMobInRangeAndFiresAtIt()
+        {
+            game.StartSession();
+            try
+            {
+                Vector2 at = Global.BotList[0].botBody.Position + new Vector2(0, 400);
+                Frame frame = new Frame((int)at.X, (int)at.Y, FrameType.Battle);
+                frame.setOwner(Global.currentPlayer);
+                frame.LoadContent(Global.content, Global.world, 0);
+                Global.FrameList.Add(frame);
+                Turret turret = frame.turretList[0];
+                // As Hardpoint.JoinBot does when a bot docks at the Battle frame's control point.
+                foreach (Turret t in frame.turretList)
+                {
+                    t.active = true;
+                    t.owner = Global.currentPlayer;
+                }
+
+                DrifterMob mob = new DrifterMob(0, 0);
+                mob.Active = true;
+                mob.LoadContent(Global.content, Global.world);
+                mob.mobBody.Position = turret.turretBody.Position + new Vector2(-250, 0);
+                mob.mobBody.BodyType = BodyType.Static;
+                Global.MobList.Add(mob);
+                int health = mob.MOB_HEALTH;
+
+                bool fired = false;
+                for (int i = 0; i < 120 && !fired; i++)
+                {
+                    game.Step();
+                    fired = turret.greenLaser.Any(e => e.ActiveParticlesCount > 0);
+                }
+                Assert.True(fired);
+                Vector2 to = mob.mobBody.Position - turret.turretBody.Position;
+                Assert.InRange(MathHelper.WrapAngle((float)Math.Atan2(to.Y, to.X) - turret.turretBody.Rotation), -0.2f, 0.2f);
+                Assert.True(mob.MOB_HEALTH < health || !Global.MobList.Contains(mob));
+            }
+            finally
+            {
+                game.BackToMainMenu();
+            }
+        }
+
+        [Fact]
+        public void StorySetupPlacesItsCanistersAroundTheStartOnlyOnce()
+        {
+            game.StartSession(fresh: true);
+            game.Step(5);
+            string[] titles = { "Getting Around", "Ore Is Money", "Research", "The Map", "Bot Menu", "Beacon Capsule", "Lost Delivery", "Delivery Found" };
+            Canister[] story = Global.CanList.Where(c => titles.Contains(c.CAN_TITLE)).ToArray();
+            Assert.Equal(titles.Length, story.Length);
+            Assert.All(story, c => Assert.InRange(c.canBody.Position.Length(), 290f, 4510f));
+
+            Story.Setup(12345);
+            Assert.Equal(titles.Length, Global.CanList.Count(c => titles.Contains(c.CAN_TITLE)));
+        }
+
+        [Fact]
+        public void ClawCallbackTiesEachPlanetoidInItsBoxToTheClawOnce()
+        {
+            game.StartSession();
+            try
+            {
+                Vector2 at = Global.BotList[0].botBody.Position + new Vector2(400, 0);
+                Frame claw = new Frame((int)at.X, (int)at.Y, FrameType.Claw);
+                claw.setOwner(Global.currentPlayer);
+                claw.LoadContent(Global.content, Global.world, 0);
+                Global.FrameList.Add(claw);
+
+                // As the claw part of Frame.Update lays out its search.
+                aRayCastCallback callback = new aRayCastCallback();
+                callback.h = -290;
+                Body f = claw.frameBody;
+                callback.init = f.Position + new Vector2((float)Math.Sin(f.Rotation + Math.PI) * callback.h, -(float)Math.Cos(f.Rotation + Math.PI) * callback.h);
+
+                // Off-screen bodies are disabled and out of queries, so take planetoids in view.
+                Body[] planets = Global.PlanetoidList.Select(p => p.circleBody).Where(b => b.Enabled).Take(2).ToArray();
+                Body planet = planets[0];
+                Body bot = Global.BotList[0].botBody;
+                foreach (Body body in new[] { planet, planet, bot })
+                {
+                    Vector2 lo = body.Position - Vector2.One, hi = body.Position + Vector2.One;
+                    AABB box = new AABB(ref lo, ref hi);
+                    Global.world.QueryAABB(callback.rclb, ref box);
+                }
+                Assert.Same(planet, Assert.Single(claw.boundBodies).BodyB);
+
+                aRayCastCallback elsewhere = new aRayCastCallback { h = -290, init = callback.init + new Vector2(500, 0) };
+                Body other = planets[1];
+                Vector2 lo2 = other.Position - Vector2.One, hi2 = other.Position + Vector2.One;
+                AABB box2 = new AABB(ref lo2, ref hi2);
+                Global.world.QueryAABB(elsewhere.rclb, ref box2);
+                Assert.Single(claw.boundBodies);
+            }
+            finally
+            {
+                game.BackToMainMenu();
+            }
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void JournalAndMapScreensCloseWhenTheirKeyIsReleased(bool journal)
+        {
+            GameplayScreen screen = game.StartSession();
+            Microsoft.Xna.Framework.Input.Keys key = journal ? KeyControls.journal : KeyControls.map;
+            try
+            {
+                GameFixture.HoldKeys(key);
+                game.StepUntil(() => journal ? game.Top is JournalScreen : game.Top is MapScreen, 30);
+                game.Step(3);
+                Assert.True(journal ? game.Top is JournalScreen : game.Top is MapScreen);
+                Assert.False(Global.draw);
+                if (!journal)
+                    Assert.NotNull(MapMenu.mapPanel);
+            }
+            finally
+            {
+                GameFixture.HoldKeys();
+            }
+            game.StepUntil(() => game.Top == screen && Global.draw, 30);
+            Assert.Null(MapMenu.mapPanel);
+        }
+    }
+}
