@@ -251,9 +251,8 @@ namespace GameStateManagement
             if (!startingRes.Equals(currentResolution))
             {
                 System.Diagnostics.Process MyGameProc = new System.Diagnostics.Process();
-                MyGameProc.StartInfo.FileName = Environment.ProcessPath;
+                MyGameProc.StartInfo.FileName = System.IO.Path.Combine(AppContext.BaseDirectory, OperatingSystem.IsWindows() ? "OreSome.exe" : "OreSome");
                 MyGameProc.StartInfo.Arguments = "";
-                MyGameProc.StartInfo.LoadUserProfile = true;
                 MyGameProc.StartInfo.UseShellExecute = false;
                 // The new process starts in the executable's folder.
                 MyGameProc.StartInfo.WorkingDirectory = AppContext.BaseDirectory;

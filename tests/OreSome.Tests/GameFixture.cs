@@ -71,6 +71,7 @@ namespace OreSome.Tests
                 return Global.gScreen;
             MainMenuScreen menu = BackToMainMenu();
             StepUntil(() => menu.ScreenState == ScreenState.Active);
+            typeof(MenuScreen).GetField("selectedEntry", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(menu, 0);
             if (shipyard)
                 Press(menu, Keys.Down);
             Press(menu, Keys.Enter);
