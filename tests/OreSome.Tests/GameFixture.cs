@@ -61,23 +61,35 @@ namespace OreSome.Tests
 
         /// <summary>
         /// Starts a new game (or the shipyard) from the main menu's own entry, and steps until the session runs.
-        /// A running session of the same kind is reused unless a fresh one is asked for.
+        /// A running session of the same kind is reused unless a fresh one is asked for. The world is random, and
+        /// now and then a star lies on the start and the BuildBot is lost at once: then a new game is started.
         /// </summary>
         internal GameplayScreen StartSession(bool shipyard = false, bool fresh = false)
         {
             HoldKeys();
-            if (!fresh && Global.gScreen != null && Screens.GetScreens().Contains(Global.gScreen)
-                && Global.shipyard == shipyard && Top == Global.gScreen && Global.BotList.Count > 0 && Global.BotList[0] is BuildBot)
+            if (!fresh && Running(shipyard))
                 return Global.gScreen;
-            MainMenuScreen menu = BackToMainMenu();
-            StepUntil(() => menu.ScreenState == ScreenState.Active);
-            typeof(MenuScreen).GetField("selectedEntry", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(menu, 0);
-            if (shipyard)
-                Press(menu, Keys.Down);
-            Press(menu, Keys.Enter);
-            StepUntil(() => Global.gScreen != null && Top == Global.gScreen && Global.gScreen.ScreenState == ScreenState.Active);
-            Assert.Equal(shipyard, Global.shipyard);
-            return Global.gScreen;
+            for (int attempt = 0; attempt < 5; attempt++)
+            {
+                MainMenuScreen menu = BackToMainMenu();
+                StepUntil(() => menu.ScreenState == ScreenState.Active);
+                typeof(MenuScreen).GetField("selectedEntry", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(menu, 0);
+                if (shipyard)
+                    Press(menu, Keys.Down);
+                Press(menu, Keys.Enter);
+                StepUntil(() => Top is MainMenuScreen || (Global.gScreen != null && Top == Global.gScreen && Global.gScreen.ScreenState == ScreenState.Active));
+                Step(60);
+                if (Running(shipyard))
+                    return Global.gScreen;
+            }
+            Assert.Fail("no session survived its start");
+            return null;
+        }
+
+        bool Running(bool shipyard)
+        {
+            return Global.gScreen != null && Top == Global.gScreen && Global.shipyard == shipyard
+                && Global.BotList.Count > 0 && Global.BotList[0] is BuildBot;
         }
 
         /// <summary>Returns to the main menu from wherever the last test left the game.</summary>
