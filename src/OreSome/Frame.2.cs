@@ -72,7 +72,7 @@ namespace OreSome
             // In this group only Speed loads the two "affect" effects. Anchor, Solar and Nuke get
             // theirs in the separate checks after the chain, and Hopper sets its hopper size
             // there.
-            if(FRAME_TYPE == OreSome.FrameType.Speed || FRAME_TYPE == OreSome.FrameType.Turret || FRAME_TYPE == OreSome.FrameType.TwoCommand || FRAME_TYPE == OreSome.FrameType.Solar || FRAME_TYPE == OreSome.FrameType.Anchor || FRAME_TYPE == OreSome.FrameType.Nuke ||
+            if(FRAME_TYPE == OreSome.FrameType.Speed || FRAME_TYPE == OreSome.FrameType.Turret || FRAME_TYPE == OreSome.FrameType.TwoCommand || FRAME_TYPE == OreSome.FrameType.TwoConnect || FRAME_TYPE == OreSome.FrameType.Solar || FRAME_TYPE == OreSome.FrameType.Anchor || FRAME_TYPE == OreSome.FrameType.Nuke ||
                FRAME_TYPE == OreSome.FrameType.Hopper)
             {
                if(FRAME_TYPE == OreSome.FrameType.Speed)
