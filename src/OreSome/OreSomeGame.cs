@@ -26,6 +26,10 @@ namespace OreSome
             Global.gameReference = this;
             Content.RootDirectory = "Content";
 
+            // 1280x720 is the Options menu's default choice; the side panels need the height.
+            Global.graphics.PreferredBackBufferWidth = 1280;
+            Global.graphics.PreferredBackBufferHeight = 720;
+
             // The saved options and controls are read before OptionsMenuScreen is first used,
             // since its static fields copy them when the type initialises.
             SharedSaveDevice saveDevice = new SharedSaveDevice();
