@@ -650,9 +650,9 @@ namespace OreSome
         /// </summary>
         public void setTexture(string texture, Texture2D custom=null)
         {
-            // A path containing \Custom\ is read from disk when no texture was passed in. If the
+            // A path containing /Custom/ is read from disk when no texture was passed in. If the
             // file is missing, loading falls through to the content pipeline.
-            if (custom == null && texture.Contains("\\Custom\\"))
+            if (custom == null && texture.Contains("/Custom/"))
             {
                 if(System.IO.File.Exists(texture))
                 {
