@@ -468,14 +468,23 @@ namespace OreSome
         /// <summary>
         /// Places a plan's frames (fully built) and bots, with their joints, for owner with the plan's top-left corner
         /// at position. The frames go to the end of Global.FrameList and the bots to the end of Global.BotList. A name
-        /// is looked up under Plans/ beside the executable; fromFileSystem means it is a full path.
+        /// is looked up under Plans/ beside the executable; fromFileSystem means it is a full path. A missing or
+        /// unreadable plan places nothing.
         /// </summary>
         public static void LoadBattleship(string nameOrPath, BotOwner owner, Vector2 position, bool fromFileSystem)
         {
             string path = fromFileSystem ? nameOrPath : Path.Combine(AppContext.BaseDirectory, "Plans", nameOrPath);
             Plan plan;
-            using (FileStream stream = File.OpenRead(path))
-                plan = (Plan)new XmlSerializer(typeof(Plan)).Deserialize(stream);
+            try
+            {
+                using (FileStream stream = File.OpenRead(path))
+                    plan = (Plan)new XmlSerializer(typeof(Plan)).Deserialize(stream);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("Plan file error: " + e.Message);
+                return;
+            }
             Place(plan, position, owner);
         }
 
