@@ -8,6 +8,9 @@ using Microsoft.Xna.Framework.Input;
 using OreSome;
 using Xunit;
 
+// The tests share one X display, and the child-process tests send it keys: they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace OreSome.Tests
 {
     /// <summary>
