@@ -64,7 +64,7 @@ namespace OreSome
         bool isNewNotLoad;
 
         float targetZoom = 1f;
-        int zoomCooldown = 0, prevScroll = 0;
+        int zoomCooldown = 0, prevScroll = Mouse.GetState().ScrollWheelValue;
         Ruminate.GUI.Content.Panel mapPanel;
 
         ImageButton botPanelButton, mapPanelButton;
@@ -2166,8 +2166,8 @@ namespace OreSome
                                                     for (int l = 0; l < Global.PlanetoidList[k].Blocks.Count; l++)
                                                     {
                                                         BoundingBox bot = new BoundingBox(
-                                                            new Vector3(temp.X - 2 * Global.cameraPosition.X, temp.Y / (Global.zoom) - 2 * Global.cameraPosition.Y, 0),
-                                                            new Vector3(temp.X - 2 * Global.cameraPosition.X + Global.transparentBuy.Size.Width, temp.Y / (Global.zoom) - 2 * Global.cameraPosition.Y + Global.transparentBuy.Size.Height, 0));
+                                                            new Vector3(temp.X / (Global.zoom) - 2 * Global.cameraPosition.X, temp.Y / (Global.zoom) - 2 * Global.cameraPosition.Y, 0),
+                                                            new Vector3(temp.X / (Global.zoom) - 2 * Global.cameraPosition.X + Global.transparentBuy.Size.Width, temp.Y / (Global.zoom) - 2 * Global.cameraPosition.Y + Global.transparentBuy.Size.Height, 0));
                                                         BoundingBox sun = new BoundingBox(
                                                             new Vector3(Global.PlanetoidList[k].Blocks[l].Position.X, Global.PlanetoidList[k].Blocks[l].Position.Y, 0),
                                                             new Vector3(Global.PlanetoidList[k].Blocks[l].Position.X + Global.PlanetoidList[k].Blocks[l].Size.Width, Global.PlanetoidList[k].Blocks[l].Position.Y + Global.PlanetoidList[k].Blocks[l].Size.Height, 0));
@@ -2180,8 +2180,8 @@ namespace OreSome
                                                 for (int k = 0; k < Global.BotList.Count; k++)
                                                 {
                                                     BoundingBox bot = new BoundingBox(
-                                                      new Vector3(temp.X - 2 * Global.cameraPosition.X, temp.Y / (Global.zoom) - 2 * Global.cameraPosition.Y, 0),
-                                                      new Vector3(temp.X - 2 * Global.cameraPosition.X + Global.transparentBuy.Size.Width, temp.Y / (Global.zoom) - 2 * Global.cameraPosition.Y + Global.transparentBuy.Size.Height, 0));
+                                                      new Vector3(temp.X / (Global.zoom) - 2 * Global.cameraPosition.X, temp.Y / (Global.zoom) - 2 * Global.cameraPosition.Y, 0),
+                                                      new Vector3(temp.X / (Global.zoom) - 2 * Global.cameraPosition.X + Global.transparentBuy.Size.Width, temp.Y / (Global.zoom) - 2 * Global.cameraPosition.Y + Global.transparentBuy.Size.Height, 0));
                                                     BoundingBox sun = new BoundingBox(
                                                         new Vector3(Global.BotList[k].Position.X - Global.BotList[k].Size.Width / 2, Global.BotList[k].Position.Y - Global.BotList[k].Size.Height / 2, 0),
                                                         new Vector3(Global.BotList[k].Position.X + Global.BotList[k].Size.Width / 2, Global.BotList[k].Position.Y + Global.BotList[k].Size.Height / 2, 0));

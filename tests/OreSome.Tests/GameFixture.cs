@@ -70,6 +70,9 @@ namespace OreSome.Tests
         internal GameplayScreen StartSession(bool shipyard = false, bool fresh = false)
         {
             HoldKeys();
+            // The game keeps these between sessions: every test starts with the side panels shut and no buy ghost.
+            Global.showBuyPanel = Global.showbotPanel = false;
+            Global.showTrans = 0;
             if (!fresh && Running(shipyard))
                 return Global.gScreen;
             for (int attempt = 0; attempt < 5; attempt++)

@@ -82,10 +82,15 @@ namespace OreSome.Tests
         [Fact]
         public void ActiveBattleFrameTurretTurnsToAMobInRangeAndFiresAtIt()
         {
-            game.StartSession();
+            game.StartSession(fresh: true);
             try
             {
-                Vector2 at = Global.BotList[0].botBody.Position + new Vector2(0, 400);
+                // In open space, so no planetoid of the random world blocks the shot and no other mob is nearer.
+                Body home = Global.BotList[0].botBody;
+                home.Position = ClearSpot();
+                home.LinearVelocity = Vector2.Zero;
+                game.Step(3);
+                Vector2 at = home.Position + new Vector2(0, 400);
                 Frame frame = new Frame((int)at.X, (int)at.Y, FrameType.Battle);
                 frame.setOwner(Global.currentPlayer);
                 frame.LoadContent(Global.content, Global.world, 0);
@@ -106,15 +111,16 @@ namespace OreSome.Tests
                 Global.MobList.Add(mob);
                 int health = mob.MOB_HEALTH;
 
-                bool fired = false;
-                for (int i = 0; i < 120 && !fired; i++)
+                // Whichever of the frame's turrets fires first (another may kill the mob before the first one shoots).
+                Turret shooter = null;
+                for (int i = 0; i < 120 && shooter == null; i++)
                 {
                     game.Step();
-                    fired = turret.greenLaser.Any(e => e.ActiveParticlesCount > 0);
+                    shooter = frame.turretList.FirstOrDefault(t => t.greenLaser.Any(e => e.ActiveParticlesCount > 0));
                 }
-                Assert.True(fired);
-                Vector2 to = mob.mobBody.Position - turret.turretBody.Position;
-                Assert.InRange(MathHelper.WrapAngle((float)Math.Atan2(to.Y, to.X) - turret.turretBody.Rotation), -0.2f, 0.2f);
+                Assert.NotNull(shooter);
+                Vector2 to = mob.mobBody.Position - shooter.turretBody.Position;
+                Assert.InRange(MathHelper.WrapAngle((float)Math.Atan2(to.Y, to.X) - shooter.turretBody.Rotation), -0.2f, 0.2f);
                 Assert.True(mob.MOB_HEALTH < health || !Global.MobList.Contains(mob));
             }
             finally
@@ -155,8 +161,8 @@ namespace OreSome.Tests
                 Body f = claw.frameBody;
                 callback.init = f.Position + new Vector2((float)Math.Sin(f.Rotation + Math.PI) * callback.h, -(float)Math.Cos(f.Rotation + Math.PI) * callback.h);
 
-                // Off-screen bodies are disabled and out of queries, so take planetoids in view.
-                Body[] planets = Global.PlanetoidList.Select(p => p.circleBody).Where(b => b.Enabled).Take(2).ToArray();
+                // Off-screen bodies are disabled and out of queries, so take planetoids in view, each alone in its box.
+                Body[] planets = Global.PlanetoidList.Select(p => p.circleBody).Where(b => b.Enabled && Catchable(b).SequenceEqual(new[] { b })).Take(2).ToArray();
                 Body planet = planets[0];
                 Body bot = Global.BotList[0].botBody;
                 foreach (Body body in new[] { planet, planet, bot })
@@ -165,19 +171,49 @@ namespace OreSome.Tests
                     AABB box = new AABB(ref lo, ref hi);
                     Global.world.QueryAABB(callback.rclb, ref box);
                 }
-                Assert.Same(planet, Assert.Single(claw.boundBodies).BodyB);
+                // The bot isn't tied, only a planetoid or star whose box reaches over it (a random world has some).
+                Body[] tied = new[] { planet }.Concat(Catchable(bot)).Distinct().ToArray();
+                Assert.Equal(tied, claw.boundBodies.Select(j => j.BodyB));
 
                 aRayCastCallback elsewhere = new aRayCastCallback { h = -290, init = callback.init + new Vector2(500, 0) };
                 Body other = planets[1];
                 Vector2 lo2 = other.Position - Vector2.One, hi2 = other.Position + Vector2.One;
                 AABB box2 = new AABB(ref lo2, ref hi2);
                 Global.world.QueryAABB(elsewhere.rclb, ref box2);
-                Assert.Single(claw.boundBodies);
+                Assert.Equal(tied.Length, claw.boundBodies.Count);
             }
             finally
             {
                 game.BackToMainMenu();
             }
+        }
+
+        static Vector2 ClearSpot()
+        {
+            for (int r = 0; ; r += 150)
+                for (double a = 0; a < 2 * Math.PI; a += 0.5)
+                {
+                    Vector2 c = new Vector2((float)(Math.Cos(a) * r), (float)(Math.Sin(a) * r));
+                    if (Global.PlanetoidList.All(p => Vector2.Distance(p.circleBody.Position, c) > p.diameter / 2 + 1000)
+                        && Global.StarList.All(s => Vector2.Distance(s.circleBody.Position, c) > 1500)
+                        && Global.MobList.All(m => Vector2.Distance(m.mobBody.Position, c) > 1500))
+                        return c;
+                }
+        }
+
+        // The planetoids and stars (what a claw takes) whose fixtures reach into a 2-unit box at the body.
+        static Body[] Catchable(Body at)
+        {
+            var found = new System.Collections.Generic.List<Body>();
+            Vector2 lo = at.Position - Vector2.One, hi = at.Position + Vector2.One;
+            AABB box = new AABB(ref lo, ref hi);
+            Global.world.QueryAABB(f =>
+            {
+                if ((f.CollisionCategories == Category.Cat3 || f.CollisionCategories == Category.Cat10) && !found.Contains(f.Body))
+                    found.Add(f.Body);
+                return true;
+            }, ref box);
+            return found.ToArray();
         }
 
         [Theory]

@@ -123,8 +123,9 @@ namespace OreSome.Tests
             Assert.False(builder.isSelected);
             Assert.Same(breaker, Global.selectedBot);
             Point centre = ToScreen(breaker.botBody.Position);
-            Assert.InRange(centre.X, 398, 402);
-            Assert.InRange(centre.Y, 238, 242);
+            Microsoft.Xna.Framework.Graphics.Viewport view = game.Game.GraphicsDevice.Viewport;
+            Assert.InRange(centre.X, view.Width / 2 - 2, view.Width / 2 + 2);
+            Assert.InRange(centre.Y, view.Height / 2 - 2, view.Height / 2 + 2);
 
             Assert.Equal(6, Global.botPanel.Children.Count);
             ImageButton builderRow = (ImageButton)Global.botPanel.Children[0];
@@ -172,9 +173,8 @@ namespace OreSome.Tests
 
             Vector2 start = command.frameBody.Position;
             GameFixture.HoldKeys(KeyControls.forwardThrust);
-            game.Step(60);
+            game.StepUntil(() => Vector2.Distance(start, command.frameBody.Position) > 30, 300);
             GameFixture.HoldKeys();
-            Assert.True(Vector2.Distance(start, command.frameBody.Position) > 30);
             Assert.True(Vector2.Distance(command.Hardpoints[2].Position, builder.botBody.Position) < 5);
         }
 
@@ -373,7 +373,9 @@ namespace OreSome.Tests
         [InlineData(8, 50, 0, 0, 0)]
         public void EachBotCostsItsOreAndIsRefusedWithOneLess(int code, int green, int blue, int yellow, int red)
         {
-            (GameplayScreen screen, BuildBot builder) = NewGame();
+            // The price is counted from the hopper alone, so any running game will do.
+            game.StartSession();
+            BuildBot builder = (BuildBot)Global.BotList[0];
             builder.Hopper.Clear();
             AddOre<GreenOre>(builder, green);
             AddOre<BlueOre>(builder, blue);

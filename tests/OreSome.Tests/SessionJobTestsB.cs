@@ -67,7 +67,7 @@ namespace OreSome.Tests
         [Fact]
         public void SidePanelsOpenAndCloseFromTheirButtons()
         {
-            GameplayScreen screen = game.StartSession();
+            GameplayScreen screen = game.StartSession(fresh: true);
             Assert.False(Field<ImageButton>(screen, "botPanelButton").Visible);
             Assert.False(Field<ImageButton>(screen, "shipyardButton").Visible);
 
@@ -332,7 +332,10 @@ namespace OreSome.Tests
         {
             game.StartSession(fresh: true);
             Canister can = Global.CanList.Single(c => c.CAN_TITLE == "Bot Menu");
-            Global.BotList[0].botBody.Position = can.canBody.Position + new Vector2(-30, 0);
+            // Lit beforehand, no canister nearby lights up (and takes the alert) in the frame of the touch.
+            Global.CanList.ForEach(c => c.beaconOn = true);
+            // The canister comes to the bot: where it lay, a star or red nebula of the random world may be near.
+            can.canBody.Position = Home + new Vector2(30, 0);
             Global.BotList[0].botBody.LinearVelocity = new Vector2(100, 0);
             game.StepUntil(() => !Global.CanList.Contains(can), 200);
 

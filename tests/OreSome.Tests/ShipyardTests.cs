@@ -15,6 +15,7 @@ namespace OreSome.Tests
     {
         readonly GameFixture game;
         readonly Point size = new Point(Global.graphics.PreferredBackBufferWidth, Global.graphics.PreferredBackBufferHeight);
+        readonly int wheel = Microsoft.Xna.Framework.Input.Mouse.GetState().ScrollWheelValue;
 
         public ShipyardTests(GameFixture game)
         {
@@ -24,6 +25,7 @@ namespace OreSome.Tests
         public void Dispose()
         {
             FakeMouse.Restore();
+            typeof(Microsoft.Xna.Framework.Input.Mouse).GetField("ScrollY", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, wheel);
             if (Global.graphics.PreferredBackBufferHeight != size.Y)
             {
                 game.BackToMainMenu();
