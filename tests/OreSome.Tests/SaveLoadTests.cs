@@ -36,12 +36,14 @@ namespace OreSome.Tests
             return ships;
         }
 
-        void Open(GameplayScreen screen)
+        // Loads a session as the Load menu does; unless asked to wait for it to run, it stops as soon as the load is done,
+        // before the world has moved on.
+        void Open(GameplayScreen screen, bool active = true)
         {
             game.BackToMainMenu();
             Global.gScreen = screen;
             LoadingScreen.Load(game.Screens, true, null, screen);
-            game.StepUntil(() => game.Top == screen && screen.ScreenState == ScreenState.Active);
+            game.StepUntil(() => game.Top == screen && (!active || screen.ScreenState == ScreenState.Active));
         }
 
         [Fact]
@@ -114,7 +116,7 @@ namespace OreSome.Tests
 
             SaveLoad.Save(Global.fileName_save1);
             Assert.True(File.Exists(SaveFile(Global.fileName_save1)));
-            Open(new GameplayScreen(false, Global.fileName_save1, false));
+            Open(new GameplayScreen(false, Global.fileName_save1, false), active: false);
 
             Assert.IsType<BuildBot>(Global.BotList[0]);
             Assert.Equal(ships, Ships(Global.currentPlayer));
