@@ -177,9 +177,7 @@ namespace OreSome.Tests
                     (saved.Width, saved.Height, saved.ScreenMode, saved.MusicVolume, saved.EffectVolume, saved.LowQuality));
 
                 // A new game still starts after Back replaced the particle renderer.
-                Tap(Keys.Up, 3);
-                Tap(Keys.Enter);
-                game.StepUntil(() => game.Top is GameplayScreen && game.Top.ScreenState == ScreenState.Active);
+                game.StartSession(fresh: true);
                 game.Step(5);
             }
             finally
