@@ -657,7 +657,7 @@ namespace OreSome
                 }
             }
 
-            if (gameTime.TotalGameTime.Seconds != 0 && gameTime.TotalGameTime.Seconds % 300 == 0)
+            if (gameTime.TotalGameTime.TotalSeconds % 300 < gameTime.ElapsedGameTime.TotalSeconds)
             {
                 SaveLoad.Save(Global.fileName_auto);
             }

@@ -815,8 +815,8 @@ namespace OreSome
         }
 
         /// <summary>
-        /// Thins out stars that lie within 1.5 diameters of one another. Global.BotList must hold
-        /// at least one entry, since index 0 is read.
+        /// Thins out stars that lie within 1.5 diameters of one another or of the BuildBot.
+        /// Global.BotList must hold at least one entry, since index 0 is read.
         /// </summary>
         private static List<Star> RemoveClose(List<Star> sl)
         {
@@ -832,7 +832,7 @@ namespace OreSome
                         double dis = Math.Sqrt(X * X + Y * Y);
                         float X2 = Global.BotList[0].Position.X - sl[j].Position.X;
                         float Y2 = Global.BotList[0].Position.Y - sl[j].Position.Y;
-                        double dis2 = Math.Sqrt(X * X + Y * Y);
+                        double dis2 = Math.Sqrt(X2 * X2 + Y2 * Y2);
                         if (dis < sl[i].diameter * 1.5f || dis < sl[j].diameter * 1.5f || dis2 < sl[j].diameter * 1.5f)
                         {
                             remove = true;

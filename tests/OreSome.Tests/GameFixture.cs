@@ -64,8 +64,7 @@ namespace OreSome.Tests
 
         /// <summary>
         /// Starts a new game (or the shipyard) from the main menu's own entry, and steps until the session runs.
-        /// A running session of the same kind is reused unless a fresh one is asked for. The world is random, and
-        /// now and then a star lies on the start and the BuildBot is lost at once: then a new game is started.
+        /// A running session of the same kind is reused unless a fresh one is asked for.
         /// </summary>
         internal GameplayScreen StartSession(bool shipyard = false, bool fresh = false)
         {
@@ -75,21 +74,16 @@ namespace OreSome.Tests
             Global.showTrans = 0;
             if (!fresh && Running(shipyard))
                 return Global.gScreen;
-            for (int attempt = 0; attempt < 5; attempt++)
-            {
-                MainMenuScreen menu = BackToMainMenu();
-                StepUntil(() => menu.ScreenState == ScreenState.Active);
-                typeof(MenuScreen).GetField("selectedEntry", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(menu, 0);
-                if (shipyard)
-                    Press(menu, Keys.Down);
-                Press(menu, Keys.Enter);
-                StepUntil(() => Top is MainMenuScreen || (Global.gScreen != null && Top == Global.gScreen && Global.gScreen.ScreenState == ScreenState.Active));
-                Step(60);
-                if (Running(shipyard))
-                    return Global.gScreen;
-            }
-            Assert.Fail("no session survived its start");
-            return null;
+            MainMenuScreen menu = BackToMainMenu();
+            StepUntil(() => menu.ScreenState == ScreenState.Active);
+            typeof(MenuScreen).GetField("selectedEntry", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(menu, 0);
+            if (shipyard)
+                Press(menu, Keys.Down);
+            Press(menu, Keys.Enter);
+            StepUntil(() => Top is MainMenuScreen || (Global.gScreen != null && Top == Global.gScreen && Global.gScreen.ScreenState == ScreenState.Active));
+            Step(60);
+            Assert.True(Running(shipyard), "the session did not survive its start");
+            return Global.gScreen;
         }
 
         bool Running(bool shipyard)

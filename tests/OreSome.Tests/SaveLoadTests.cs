@@ -20,7 +20,7 @@ namespace OreSome.Tests
             this.game = game;
         }
 
-        static string SaveFile(string name) =>
+        internal static string SaveFile(string name) =>
             Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "OreSome", Global.containerName, name);
 
         static string Ore(List<Block> hopper) => string.Join("", hopper.GroupBy(b => b.GetType().Name).OrderBy(g => g.Key).Select(g => g.Key[0] + g.Count().ToString()));
