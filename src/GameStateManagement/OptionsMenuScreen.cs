@@ -60,6 +60,7 @@ namespace GameStateManagement
         /// </summary>
         static int currentQuality = OreSome.Global.lowQuality==true ? 0 : 1;
         static int startingRes;
+        static SharedSaveDevice previousSaveDevice;
 
         #endregion
 
@@ -204,12 +205,15 @@ namespace GameStateManagement
         }
 
         /// <summary>
-        /// Every Back creates a new SharedSaveDevice and adds it as another game component.
+        /// Every Back creates a new SharedSaveDevice and adds it in place of the previous game component.
         /// </summary>
         public void SaveLoadSetup()
         {
             EasyStorageSettings.SetSupportedLanguages(Language.French, Language.Spanish);
             SharedSaveDevice saveDevice = new SharedSaveDevice();
+            if (previousSaveDevice != null)
+                ScreenManager.Game.Components.Remove(previousSaveDevice);
+            previousSaveDevice = saveDevice;
             ScreenManager.Game.Components.Add(saveDevice);
             // Cancelling the selector or disconnecting the device answers Force instead of letting
             // the choice lapse.
