@@ -499,12 +499,12 @@ namespace OreSome
                                                 uBotList[i].botBody.Position.Y - (float)Math.Cos(uBotList[i].botBody.Rotation - Math.PI / 2) * radius);
                                 // Cleared before the ray cast so that the next line reads only
                                 // what _BeamCallback records for this ray.
-                                Damage.hitBodies = null;
+                                Damage.hitBodies = new List<FarseerPhysics.Dynamics.Body>();
                                 Global.world.RayCast(Damage._BeamCallback, uBotList[i].botBody.Position, endpoint);
 
                                 // Fires only if the first body the ray hits is the destination, so
                                 // nothing stands between the booster and its target.
-                                if (Damage.hitBodies[0] != null &&
+                                if (Damage.hitBodies.Count > 0 && Damage.hitBodies[0] != null &&
                                     Damage.hitBodies[0] == uBotList[i].destinationBody)
                                 {
                                     // Three brakes each keep 7/8 of the velocity, so about (7/8)^3
