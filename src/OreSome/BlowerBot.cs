@@ -264,7 +264,7 @@ namespace OreSome
                                 //search for it in the list
                                 for (int k = 0; k < Global.BotList.Count; k++)
                                 {
-                                    if (Global.BotList[k].owner != Global.currentPlayer)
+                                    if (Global.BotList[k].owner != owner)
                                     {
                                         if (Global.BotList[k].botBody == fixture.Body)
                                         {
