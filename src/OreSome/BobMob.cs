@@ -224,10 +224,10 @@ namespace OreSome
                             // This clears the latch for the new swing, so the first impulse waits
                             // until the ray check passes again.
                             lineofSight = false;
-                            double distancetent1 = Math.Sqrt((fist1.Position.X - target.Position.X) * (fist1.Position.X - target.Position.X) + (fist1.Position.Y - target.Position.Y) * (fist1.Position.Y - target.Position.Y));
-                            double distancetent2 = Math.Sqrt((fist2.Position.X - target.Position.X) * (fist2.Position.X - target.Position.X) + (fist2.Position.Y - target.Position.Y) * (fist2.Position.Y - target.Position.Y));
-                            double distancetent3 = Math.Sqrt((fist3.Position.X - target.Position.X) * (fist3.Position.X - target.Position.X) + (fist3.Position.Y - target.Position.Y) * (fist3.Position.Y - target.Position.Y));
-                            double distancetent4 = Math.Sqrt((fist4.Position.X - target.Position.X) * (fist4.Position.X - target.Position.X) + (fist4.Position.Y - target.Position.Y) * (fist4.Position.Y - target.Position.Y));
+                            double distancetent1 = tent1Dead ? double.MaxValue : Math.Sqrt((fist1.Position.X - target.Position.X) * (fist1.Position.X - target.Position.X) + (fist1.Position.Y - target.Position.Y) * (fist1.Position.Y - target.Position.Y));
+                            double distancetent2 = tent2Dead ? double.MaxValue : Math.Sqrt((fist2.Position.X - target.Position.X) * (fist2.Position.X - target.Position.X) + (fist2.Position.Y - target.Position.Y) * (fist2.Position.Y - target.Position.Y));
+                            double distancetent3 = tent3Dead ? double.MaxValue : Math.Sqrt((fist3.Position.X - target.Position.X) * (fist3.Position.X - target.Position.X) + (fist3.Position.Y - target.Position.Y) * (fist3.Position.Y - target.Position.Y));
+                            double distancetent4 = tent4Dead ? double.MaxValue : Math.Sqrt((fist4.Position.X - target.Position.X) * (fist4.Position.X - target.Position.X) + (fist4.Position.Y - target.Position.Y) * (fist4.Position.Y - target.Position.Y));
                             // All comparisons are strict. If two fists are exactly the same
                             // distance away, no punch starts and punchCooldown stays 0, so the
                             // choice is tried again on the next frame.
