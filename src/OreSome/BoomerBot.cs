@@ -211,7 +211,7 @@ namespace OreSome
 
             
                 wallCooldown--;
-                if (wallCooldown == 0)
+                if (wallCooldown <= 0)
                 {
                     wallCooldown = 120;
                 }
