@@ -75,6 +75,7 @@ namespace OreSome
         public Texture2D singleTex;
         private Texture2D selecttex;
         private Texture2D deployTex;
+        private Texture2D healthBarTex;
         public Texture2D glowTex;
         public Int32 cameraPositionX;
         public Int32 cameraPositionY;
@@ -917,9 +918,9 @@ namespace OreSome
 
 
 
-                // Only indexes outside -26..26 are rejected here. Anything that passes is used
+                // Only indexes outside 0..26 are rejected here. Anything that passes is used
                 // directly as an array index below.
-                if (xindex < 27 && xindex > -27 && yindex < 27 && yindex > -27)
+                if (xindex < 27 && xindex >= 0 && yindex < 27 && yindex >= 0)
                 {
                     // A cell is generated at most once: it is marked discovered first, and then
                     // terrainGenerated is checked. A cell that is already discovered skips
@@ -1015,7 +1016,7 @@ namespace OreSome
                     int xxx = (int)(13 + ((botBody.Position.X + 5000) / 10000));
                     // Cells past the table edge, and terrain value 0, both read as Beyond the
                     // Outer Rim, which has no coordinates.
-                    if (xxx >= 27 || xxx <= -27 || yyy >= 27 || yyy <= -27)
+                    if (xxx >= 27 || xxx < 0 || yyy >= 27 || yyy < 0)
                     {
                         regionName = "Beyond the Outer Rim";
                     }
@@ -1611,8 +1612,12 @@ namespace OreSome
 
             if (isSelected || Global.showbotPanel)
             {
-                Texture2D blank = new Texture2D(spriteBatch.GraphicsDevice, 1, 1);
-                blank.SetData<int>(new int[] { 0xFFFFFF }, 0, blank.Width * blank.Height);
+                if (healthBarTex == null)
+                {
+                    healthBarTex = new Texture2D(spriteBatch.GraphicsDevice, 1, 1);
+                    healthBarTex.SetData<int>(new int[] { 0xFFFFFF }, 0, healthBarTex.Width * healthBarTex.Height);
+                }
+                Texture2D blank = healthBarTex;
 
                 Color c = new Color(0, 255, 0, 100);
                 // The bar's width is the health fraction of the sprite width. 30 of 40 health on a
