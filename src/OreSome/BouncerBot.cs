@@ -373,7 +373,7 @@ namespace OreSome
 
                ramShield.OnCollision += new OnCollisionEventHandler(Collision.ram_OnCollision);
                      // Join the Bot to the shield
-                    Joint shieldJoint = new WeldJoint(dock.parentFrame.frameBody, ramShield, new Vector2((float)Math.Sin((double)(dock.parentFrame.frameBody.Rotation)) * dist, -(float)Math.Cos((double)(dock.parentFrame.frameBody.Rotation)) * dist), Vector2.Zero);
+                    Joint shieldJoint = new WeldJoint(dock.parentFrame.frameBody, ramShield, new Vector2(0f, -dist), Vector2.Zero);
                     shieldJoint.CollideConnected = false;
                     Global.world.AddJoint(shieldJoint);
 
