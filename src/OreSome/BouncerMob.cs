@@ -41,8 +41,8 @@ namespace OreSome
             
             if (Global.AIon && infected == null)
             {
-                // The hop cycle runs only outside these three regions. Elsewhere specialCountdown
-                // is never changed here, so it keeps whatever value it had.
+                // The hop cycle runs only outside these three regions. Elsewhere a countdown left in
+                // the hop phase keeps falling without hops; any other value is kept.
                 if (MapMenu.GetRegion(mobBody.Position) != RegionGenerator.RegionType.Central &&
                    MapMenu.GetRegion(mobBody.Position) != RegionGenerator.RegionType.Badlands &&
                    MapMenu.GetRegion(mobBody.Position) != RegionGenerator.RegionType.Uncharted)
@@ -67,6 +67,10 @@ namespace OreSome
                         }
                         specialCountdown--;
                     }
+                }
+                else if (specialCountdown > 0 && specialCountdown < 100)
+                {
+                    specialCountdown--;
                 }
                 
                 // Targeting and wandering are paused during the hop phase (countdown 1 to 99). The
