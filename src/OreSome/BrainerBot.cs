@@ -159,8 +159,8 @@ namespace OreSome
                                     if (hitBodies[p] == Global.BotList[z].botBody)
                                     {
                                         // attemptcount counts down once per Field call in which
-                                        // the same candidate is still hit. A different bot being
-                                        // hit restarts the count at 200 for that bot.
+                                        // the same candidate is still hit. Another bot takes its
+                                        // place, with the count at 200, once it is no longer hit.
                                         if (attemptcontrolled == Global.BotList[z])
                                         {
                                             if (attemptcount == 0)
@@ -179,7 +179,7 @@ namespace OreSome
                                                 attemptcount--;
                                             }
                                         }
-                                        else if (hitBodies[p] == Global.BotList[z].botBody)
+                                        else if (attemptcontrolled == null || !hitBodies.Contains(attemptcontrolled.botBody))
                                         {
                                             attemptcontrolled = Global.BotList[z];
                                             attemptcount = 200;
