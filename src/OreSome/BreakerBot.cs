@@ -43,6 +43,8 @@ namespace OreSome
 
         private static float hitFrac = 0f;
 
+        private static Random beamRand = new Random();
+
         public bool isDrilling = false;
 
         public int drillDelay = 0;
@@ -97,18 +99,18 @@ namespace OreSome
                             //Destroy Random Block on Planetoid
                             if (Global.PlanetoidList[i].Blocks.Count > 0)
                             {
-                                Random rand = new Random();
+                                Random rand = beamRand;
                                 int block = rand.Next(0, Global.PlanetoidList[i].Blocks.Count);
 
                                 // BaseType must be exactly Block, so Block itself or deeper
                                 // subclasses are neither collected nor dropped.
-                                if (Global.PlanetoidList[i].Blocks[block].GetType().BaseType == typeof(Block) && Hopper.Count < BOT_HOPPERSIZE)
+                                if (Global.PlanetoidList[i].Blocks[block].GetType().BaseType == typeof(Block) && Hopper.Count < BOT_HOPPERSIZE && Global.PlanetoidList[i].Blocks[block].isDestroyed == false)
                                 {
                                     //Add to bot, or else delete it.
                                     Hopper.Add((Block)Global.PlanetoidList[i].Blocks[block]);
                                     ((Block)Global.PlanetoidList[i].Blocks[block]).isDestroyed = true;
                                 }
-                                else if (Global.PlanetoidList[i].Blocks[block].GetType().BaseType == typeof(Block) && Hopper.Count >= BOT_HOPPERSIZE)
+                                else if (Global.PlanetoidList[i].Blocks[block].GetType().BaseType == typeof(Block) && Hopper.Count >= BOT_HOPPERSIZE && Global.PlanetoidList[i].Blocks[block].isDestroyed == false)
                                 {
                                     AttemptDrop((Block)Global.PlanetoidList[i].Blocks[block]);
                                     ((Block)Global.PlanetoidList[i].Blocks[block]).isDestroyed = true;
@@ -405,7 +407,7 @@ namespace OreSome
                             new Vector3(drillBody.Position.X + BREAKERBOT_DRILLSIZE,
                                 drillBody.Position.Y + BREAKERBOT_DRILLSIZE, 0.0f));
 
-                for (int i = 0; i < Global.PlanetoidList.Count; i++)
+                for (int i = 0; i < Global.PlanetoidList.Count && drillBody != null; i++)
                 {
                     BoundingBox tempPlanetoidRect = new BoundingBox(
                             new Vector3(Global.PlanetoidList[i].circleBody.Position.X - (Global.PlanetoidList[i].diameter / 2),
