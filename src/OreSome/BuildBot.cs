@@ -589,7 +589,7 @@ namespace OreSome
                     // The drill's test box is twice the drill size on each side of its centre.
                     BoundingBox temp = new BoundingBox(new Vector3(drillBody.Position.X - BUILDERBOT_DRILLSIZE, drillBody.Position.Y - BUILDERBOT_DRILLSIZE, 0),
                     new Vector3(drillBody.Position.X + BUILDERBOT_DRILLSIZE, drillBody.Position.Y + BUILDERBOT_DRILLSIZE, 0));
-                    for (int i = 0; i < Global.PlanetoidList.Count; i++)
+                    for (int i = 0; i < Global.PlanetoidList.Count && drillBody != null; i++)
                     {
                         BoundingBox planet = new BoundingBox(new Vector3(Global.PlanetoidList[i].circleBody.Position.X - Global.PlanetoidList[i].diameter / 2, Global.PlanetoidList[i].circleBody.Position.Y - Global.PlanetoidList[i].diameter / 2, 0),
                             new Vector3(Global.PlanetoidList[i].circleBody.Position.X + Global.PlanetoidList[i].diameter, Global.PlanetoidList[i].circleBody.Position.Y + Global.PlanetoidList[i].diameter, 0));
