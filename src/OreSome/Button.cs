@@ -263,9 +263,8 @@ namespace OreSome
                                         }
                                     }
 
-                                    // This check is not an else of the left-release check. In the
-                                    // same frame a left release is followed by the OnRightHeld
-                                    // branch, unless the right button was also released.
+                                    // This check is not an else of the left-release check. The
+                                    // OnRightHeld branch only runs while the right button is held.
                                     if (mouseState.RightButton != ButtonState.Pressed &&
                                         _prevMouseState.RightButton == ButtonState.Pressed)
                                     {
@@ -279,11 +278,10 @@ namespace OreSome
                                     
                                     
                                     }
-                                    else
+                                    else if (mouseState.RightButton == ButtonState.Pressed)
                                     {
                                         // Raised on every frame in MouseDown over the button
-                                        // without a right-button release, including while only the
-                                        // left button is held.
+                                        // while the right button is held.
                                         if (OnRightHeld != null)
                                         {
                                             OnRightHeld(this);
@@ -310,8 +308,12 @@ namespace OreSome
                                     {
                                         _state = ButtonStates.Up;
                                     }
-                                    // But the right button doesn't change state
-                                    // so no right-button equivalent is needed
+                                    // Releasing the right button off the button also goes back up
+                                    if (mouseState.RightButton != ButtonState.Pressed &&
+                                        _prevMouseState.RightButton == ButtonState.Pressed)
+                                    {
+                                        _state = ButtonStates.Up;
+                                    }
                                 }
 
                             }
