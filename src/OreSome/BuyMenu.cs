@@ -740,7 +740,7 @@ namespace OreSome
 				
 				//Claw Frame
 				labelColour = Color.White;
-				if(!(ResearchList.resList[6].isResearched))  { labelColour = Color.Gray; }
+				if(!(ResearchList.resList[18].isResearched))  { labelColour = Color.Gray; }
 				else 
 				{ 
 					labelColour = Color.White;
@@ -1356,7 +1356,7 @@ namespace OreSome
 			
 		private static void buttonFrame4ConnectClick()
 		{
-			if(!(Global.controlMode) && ResearchList.resList[23].isResearched)
+			if(!(Global.controlMode) && ResearchList.resList[25].isResearched)
 			{
 				Global.showTrans = 103;
 				
@@ -1791,7 +1791,7 @@ namespace OreSome
 		/// </summary>
 		private static void buttonEMConvertClick()
 		{
-			if(!(Global.controlMode) && ResearchList.resList[29].isResearched)
+			if(!(Global.controlMode) && ResearchList.resList[29].isResearched && Global.BotList.Count > 0)
 			{
 				//check hopper for greenore x 50
 				List<int> remOreList = new List<int>();
@@ -1881,12 +1881,9 @@ namespace OreSome
 				}
 			}
 		}
-		/// <summary>
-		/// Push, Asteroid and Stasis check the same research slot as Regen.
-		/// </summary>
 		private static void buttonPushClick()
 		{
-			if(!(Global.controlMode) && ResearchList.resList[45].isResearched)
+			if(!(Global.controlMode) && ResearchList.resList[61].isResearched)
 			{
 				if(Global.BotList.Count > 0 && Global.BotList[0].GetType() == typeof(BuildBot))
 				{
@@ -1897,7 +1894,7 @@ namespace OreSome
 		
 		private static void buttonAsteroidClick()
 		{
-			if(!(Global.controlMode) && ResearchList.resList[45].isResearched)
+			if(!(Global.controlMode) && ResearchList.resList[79].isResearched)
 			{
 				if(Global.BotList.Count > 0 && Global.BotList[0].GetType() == typeof(BuildBot))
 				{
@@ -1908,7 +1905,7 @@ namespace OreSome
 		
 		private static void buttonStasisClick()
 		{
-			if(!(Global.controlMode) && ResearchList.resList[45].isResearched)
+			if(!(Global.controlMode) && ResearchList.resList[77].isResearched)
 			{
 				if(Global.BotList.Count > 0 && Global.BotList[0].GetType() == typeof(BuildBot))
 				{
