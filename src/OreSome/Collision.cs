@@ -109,7 +109,7 @@ namespace OreSome
             }
 
             // Applies the same decision to the contact directly, in addition to returning it.
-            fixtureB.Body.ContactList.Contact.Enabled = result;
+            contact.Enabled = result;
 
             if (result && hitBot != null)
             {
