@@ -108,7 +108,7 @@ namespace OreSome
         public static void DamageBody(Body bod, int dam, BotOwner owner)
         {
             //Violence Research - Generates random critical hits
-            if (!ResearchList.resList[9].isResearched && owner == Global.currentPlayer)
+            if (ResearchList.resList[9].isResearched && owner == Global.currentPlayer)
             {
                 // A new Random on each call is seeded from the clock, so calls within the same
                 // tick share a seed and produce the same roll.
