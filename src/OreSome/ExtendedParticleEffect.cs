@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 
 using ProjectMercury;
 using ProjectMercury.Emitters;
@@ -19,6 +20,16 @@ namespace OreSome
         /// any one ParticleEffect.
         /// </summary>
         public static int diffCounter = 0;
+
+        /// <summary>
+        /// InitialScale of each ScaleModifier as first seen by the line scaling modes.
+        /// </summary>
+        private static readonly ConditionalWeakTable<ScaleModifier, object> baseInitialScales = new ConditionalWeakTable<ScaleModifier, object>();
+
+        private static float BaseInitialScale(ScaleModifier modifier)
+        {
+            return (float)baseInitialScales.GetValue(modifier, m => m.InitialScale);
+        }
 
         /// <summary>
         /// Applies the settings of the given mode to every emitter of the effect and triggers them.
@@ -304,7 +315,7 @@ namespace OreSome
                         if (emitter.Modifiers[j].GetType() == typeof(ScaleModifier))
                         {
                             ((ScaleModifier)emitter.Modifiers[j]).UltimateScale = (float)(size * 0.5f)/10;
-                            ((ScaleModifier)emitter.Modifiers[j]).InitialScale = (float)(size * (((ScaleModifier)emitter.Modifiers[j]).InitialScale / ((ScaleModifier)emitter.Modifiers[j]).UltimateScale))/10;
+                            ((ScaleModifier)emitter.Modifiers[j]).InitialScale = BaseInitialScale((ScaleModifier)emitter.Modifiers[j]) * 2f;
                         }
                     }
                 }
@@ -351,7 +362,7 @@ namespace OreSome
                         if (emitter.Modifiers[j].GetType() == typeof(ScaleModifier))
                         {
                             ((ScaleModifier)emitter.Modifiers[j]).UltimateScale = (float)(size * 0.5f) / 10;
-                            ((ScaleModifier)emitter.Modifiers[j]).InitialScale = (float)(size * (((ScaleModifier)emitter.Modifiers[j]).InitialScale / ((ScaleModifier)emitter.Modifiers[j]).UltimateScale)) / 10;
+                            ((ScaleModifier)emitter.Modifiers[j]).InitialScale = BaseInitialScale((ScaleModifier)emitter.Modifiers[j]) * 2f;
                         }
                     }
                 }
@@ -369,7 +380,7 @@ namespace OreSome
                         if (emitter.Modifiers[j].GetType() == typeof(ScaleModifier))
                         {
                             ((ScaleModifier)emitter.Modifiers[j]).UltimateScale = (float)(size * 0.5f) / 10;
-                            ((ScaleModifier)emitter.Modifiers[j]).InitialScale = (float)(size * (((ScaleModifier)emitter.Modifiers[j]).InitialScale / ((ScaleModifier)emitter.Modifiers[j]).UltimateScale)) / 10;
+                            ((ScaleModifier)emitter.Modifiers[j]).InitialScale = BaseInitialScale((ScaleModifier)emitter.Modifiers[j]) * 2f;
                         }
                     }
                 }
@@ -752,7 +763,7 @@ namespace OreSome
                         if (emitter.Modifiers[j].GetType() == typeof(ScaleModifier))
                         {
                             ((ScaleModifier)emitter.Modifiers[j]).UltimateScale = (float)(size * 0.5f) / 10;
-                            ((ScaleModifier)emitter.Modifiers[j]).InitialScale = (float)(size * (((ScaleModifier)emitter.Modifiers[j]).InitialScale / ((ScaleModifier)emitter.Modifiers[j]).UltimateScale)) / 10;
+                            ((ScaleModifier)emitter.Modifiers[j]).InitialScale = BaseInitialScale((ScaleModifier)emitter.Modifiers[j]) * 2f;
                         }
                     }
                 }
