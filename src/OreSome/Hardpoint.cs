@@ -669,7 +669,7 @@ namespace OreSome
 
                 for (int i = 0; i < connectedHardpoints.Count; i++)
                 {
-                    if (connectedHardpoints[i].parentFrame.FRAME_TYPE == FrameType.JumpDrive)
+                    if (connectedHardpoints[i].parentFrame.FRAME_TYPE == FrameType.JumpDrive && !fr.Contains(connectedHardpoints[i].parentFrame))
                     {
                         jumpDCount++;
                     }
