@@ -18,6 +18,7 @@ namespace OreSome
         private Texture2D _default;
         private Texture2D _hover;
         private Texture2D _pressed;
+        private Texture2D _rect;
         public Texture2D texture;
 
         public ElementEvent MouseDownEvent;
@@ -116,11 +117,15 @@ namespace OreSome
 
         protected override void Draw()
         {
-            // A new 1x1 texture is created on every Draw call.
-            Texture2D rect = new Texture2D(this.SpriteBatch.GraphicsDevice, 1, 1, false, SurfaceFormat.Color);
-            int[] i = new int[1];
-            i[0] = 0xFFFFFF;
-            rect.SetData(i, 0, rect.Width * rect.Height);
+            // A 1x1 texture is created on the first Draw call and reused afterwards.
+            if (_rect == null)
+            {
+                _rect = new Texture2D(this.SpriteBatch.GraphicsDevice, 1, 1, false, SurfaceFormat.Color);
+                int[] i = new int[1];
+                i[0] = 0xFFFFFF;
+                _rect.SetData(i, 0, _rect.Width * _rect.Height);
+            }
+            Texture2D rect = _rect;
 
             Color color = new Color(0, 255, 0, 100);
 
