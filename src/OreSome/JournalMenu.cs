@@ -248,7 +248,7 @@ namespace OreSome
 
             journalPanel.AddChild(bodyPanel);
 
-            Global.JournalList.OrderBy(x => x.missionNumber).ThenBy(x => x.missionOrder);
+            Global.JournalList = Global.JournalList.OrderBy(x => x.missionNumber).ThenBy(x => x.missionOrder).ToList();
 
             int ActiveY = 0;
             int CompleteY = 0;
