@@ -155,7 +155,7 @@ namespace OreSome
                     Vector2 max = mobBody.Position + new Vector2(2000, 2000);
                     AABB aabb = new AABB(ref min, ref max);
 
-                    double currentH = 0;
+                    double currentH = double.MaxValue;
 
                     Fixture fix = null;
 
@@ -166,8 +166,9 @@ namespace OreSome
                             float xd = fixture.Body.Position.X - mobBody.Position.X;
                             float yd = fixture.Body.Position.Y - mobBody.Position.Y;
                             double h = Math.Sqrt(xd * xd + yd * yd);
-                            if (h > currentH)
+                            if (h < currentH)
                             {
+                                currentH = h;
                                 fix = fixture;
                             }
                         }
