@@ -392,10 +392,10 @@ namespace OreSome
                                     newMob3.Active = false;
                                     newMob3.LoadContent(Global.content, Global.world);
                                     newMob3.mobBody.OnCollision += Collision.drifter_OnCollision;
-                                    // The impulse is scaled from the absolute spawn position
-                                    // rather than from an offset, so its direction and size depend
-                                    // on where the boss is in the world.
-                                    newMob3.mobBody.ApplyLinearImpulse(spawnpos * 200);
+                                    // The impulse is scaled from the spawn offset relative to the
+                                    // boss centre, so its direction and size do not depend on
+                                    // where the boss is in the world.
+                                    newMob3.mobBody.ApplyLinearImpulse((spawnpos - mobBody.Position) * 200);
                                     newMob3.seekTarget = target;
                                     newMob3.seekTime = 200;
                                     Global.MobList.Add(newMob3);
@@ -406,7 +406,7 @@ namespace OreSome
                                     newMob3.Active = false;
                                     newMob3.LoadContent(Global.content, Global.world);
                                     newMob3.mobBody.OnCollision += Collision.bouncer_OnCollision;
-                                    newMob3.mobBody.ApplyLinearImpulse(spawnpos * 200);
+                                    newMob3.mobBody.ApplyLinearImpulse((spawnpos - mobBody.Position) * 200);
                                     newMob3.seekTarget = target;
                                     newMob3.seekTime = 400;
                                     Global.MobList.Add(newMob3);
@@ -417,7 +417,7 @@ namespace OreSome
                                     newMob3.Active = false;
                                     newMob3.LoadContent(Global.content, Global.world);
                                     newMob3.mobBody.OnCollision += Collision.latcher_OnCollision;
-                                    newMob3.mobBody.ApplyLinearImpulse(spawnpos * 200);
+                                    newMob3.mobBody.ApplyLinearImpulse((spawnpos - mobBody.Position) * 200);
                                     newMob3.seekTarget = target;
                                     newMob3.seekTime = 200;
                                     Global.MobList.Add(newMob3);
@@ -428,7 +428,7 @@ namespace OreSome
                                     newMob3.Active = false;
                                     newMob3.LoadContent(Global.content, Global.world);
                                     newMob3.mobBody.OnCollision += Collision.spiker_OnCollision;
-                                    newMob3.mobBody.ApplyLinearImpulse(spawnpos * 200);
+                                    newMob3.mobBody.ApplyLinearImpulse((spawnpos - mobBody.Position) * 200);
                                     newMob3.seekTarget = target;
                                     newMob3.seekTime = 400;
                                     Global.MobList.Add(newMob3);
