@@ -697,7 +697,7 @@ namespace OreSome
             double rot = mobBody.Rotation % (Math.PI * 2);
             if (flee)
             {
-                rot = (mobBody.Rotation - (Math.PI * 2)) % (Math.PI * 2);
+                rot = (mobBody.Rotation - Math.PI) % (Math.PI * 2);
             }
             if (rot < 0)
             {
