@@ -118,10 +118,10 @@ namespace OreSome
             double angle = Math.Atan2(w, h);
 
             // The offset of a quarter turn lines the body rotation up with the vertical reference
-            // of angle. When fleeing, no offset is applied, so the target direction is a quarter
-            // turn different.
+            // of angle. When fleeing, the offset is a half turn further, so the target direction
+            // is reversed.
             double projRot = (projBody.Rotation - MathHelper.PiOver2) % (2 * Math.PI);
-            if (flee) projRot = (projBody.Rotation - 2 * Math.PI) % (2 * Math.PI);
+            if (flee) projRot = (projBody.Rotation + MathHelper.PiOver2) % (2 * Math.PI);
             // C# % keeps the sign of the dividend, so negative results are moved into [0, 2π).
             if (projRot < 0) projRot = 2 * Math.PI + projRot;
             if (angle < 0) angle = 2 * Math.PI + angle;
