@@ -323,13 +323,13 @@ namespace OreSome
                             float y2 = fist2.Position.Y - target.Position.Y;
                             double xy2 = Math.Sqrt(x2 * x2 + y2 * y2);
 
-                            // The fist nearer the target punches. When both distances are exactly
-                            // equal, neither branch runs and no punch starts this frame.
-                            if (xy1 < xy2)
+                            // The live fist nearer the target punches. When both are live and the
+                            // distances are exactly equal, neither branch runs and no punch starts this frame.
+                            if (!tent1Dead && (xy1 < xy2 || tent2Dead))
                             {
                                 Punch(target, fist1);
                             }
-                            else if (xy2 < xy1)
+                            else if (!tent2Dead && (xy2 < xy1 || tent1Dead))
                             {
                                 Punch(target, fist2);
                             }
