@@ -1744,19 +1744,19 @@ namespace OreSome
                     }
                 };
             temp.resButton = availableSpaceButton84;
-            WhiteUp3.resLabel = new ColouredLabel(l + i * 16 + i + 34, Height - k - j * 2, "Cloak", Color.White, Global.fn);
-            WhiteUp3.resDesc = new ColouredLabel(l + i * 16 + i + 36, Height - k + 20 - j * 2, "I'm not here.", Color.White, Global.smallFn);
+            WhiteBuy3.resLabel = new ColouredLabel(l + i * 16 + 34, Height - k - j * 2, "Gravity Cannon", Color.White, Global.fn);
+            WhiteBuy3.resDesc = new ColouredLabel(l + i * 16 + 36, Height - k + 20 - j * 2, "BFG.", Color.White, Global.smallFn);
             // The white entries are added to resList in the order the calls run here, so each
             // entry's index follows this add order, not its comment heading.
-            resList.Add(WhiteUp3);
-
-            WhiteBuy3.resLabel = new ColouredLabel(l + i * 16 + 34, Height - k - j * 3, "Invulnerability Engine", Color.White, Global.fn);
-            WhiteBuy3.resDesc = new ColouredLabel(l + i * 16 + 36, Height - k + 20 - j * 3, "Can't touch this.", Color.White, Global.smallFn);
             resList.Add(WhiteBuy3);
+
+            WhiteUp3.resLabel = new ColouredLabel(l + i * 16 + i + 34, Height - k - j * 2, "Cloak", Color.White, Global.fn);
+            WhiteUp3.resDesc = new ColouredLabel(l + i * 16 + i + 36, Height - k + 20 - j * 2, "I'm not here.", Color.White, Global.smallFn);
+            resList.Add(WhiteUp3);
 
             //Upgrade - Invuln engine
             temp = WhiteUp3;
-            ImageButton availableSpaceButton85 = new ImageButton(l + i * 16 + i, Height - k - j * 3, "",
+            ImageButton availableSpaceButton85 = new ImageButton(l + i * 16 + i, Height - k - j * 2, "",
                 null, c.Load<Texture2D>("Sprites/buildbotsingle"), false);
             availableSpaceButton85.ClickEvent =
                 delegate(Element e)
@@ -1783,13 +1783,13 @@ namespace OreSome
                     }
                 };
             temp.resButton = availableSpaceButton87;
-            WhiteBuy4.resLabel = new ColouredLabel(l + i * 16 + 34, Height - k - j * 2, "Gravity Cannon", Color.White, Global.fn);
-            WhiteBuy4.resDesc = new ColouredLabel(l + i * 16 + 36, Height - k + 20 - j * 2, "BFG.", Color.White, Global.smallFn);
+            WhiteBuy4.resLabel = new ColouredLabel(l + i * 16 + 34, Height - k - j * 3, "Invulnerability Engine", Color.White, Global.fn);
+            WhiteBuy4.resDesc = new ColouredLabel(l + i * 16 + 36, Height - k + 20 - j * 3, "Can't touch this.", Color.White, Global.smallFn);
             resList.Add(WhiteBuy4);
 
             //Upgrade - Invulerability Cloak
             temp = WhiteUp4;
-            ImageButton availableSpaceButton88 = new ImageButton(l + i * 16 + i, Height - k - j * 2, "",
+            ImageButton availableSpaceButton88 = new ImageButton(l + i * 16 + i, Height - k - j * 3, "",
                 null, c.Load<Texture2D>("Sprites/buildbotsingle"), false);
             availableSpaceButton88.ClickEvent =
                 delegate(Element e)
