@@ -72,11 +72,11 @@ namespace OreSome
                         }
                     }
                 }
-                // Bots owned by the current player are skipped. A bot wins only if it is nearer
+                // Bots owned by the rocket's owner are skipped. A bot wins only if it is nearer
                 // than every mob already checked.
                 for (int i = 0; i < Global.BotList.Count; i++)
                 {
-                    if (Global.BotList[i].owner != Global.currentPlayer)
+                    if (Global.BotList[i].owner != owner)
                     {
                         float x = projBody.Position.X - Global.BotList[i].botBody.Position.X;
                         float y = projBody.Position.Y - Global.BotList[i].botBody.Position.Y;
