@@ -36,12 +36,16 @@ namespace OreSome
                     theType = PlanetoidType.Meteor;
                 }
                 
-                // Walks down from a random index to the nearest bot the current player owns, so
-                // the list must hold at least one of the player's bots at or below that index.
+                // Walks down from a random index, wrapping round, to the nearest bot the current
+                // player owns; nothing spawns when the player owns no bot.
                 int botCheck = Global.rand.Next(0, Global.BotList.Count);
+                if (!Global.BotList.Any(bot => bot.owner == Global.currentPlayer))
+                {
+                    return;
+                }
                 while (Global.BotList[botCheck].owner != Global.currentPlayer)
                 {
-                    botCheck--;
+                    botCheck = (botCheck + Global.BotList.Count - 1) % Global.BotList.Count;
                 }
                 
                 // Drawn but not read below.
@@ -107,12 +111,16 @@ namespace OreSome
             int spawnCheck = Global.rand.Next(0, 500000);
             if (spawnCheck == 0)
             {
-                // Same downward search as in MeteorComet, with the same need for a player-owned
-                // bot at or below the drawn index.
+                // Same downward search as in MeteorComet, with the same early return when the
+                // player owns no bot.
                 int addedRand = Global.rand.Next(0, Global.BotList.Count);
+                if (!Global.BotList.Any(bot => bot.owner == Global.currentPlayer))
+                {
+                    return;
+                }
                 while (Global.BotList[addedRand].owner != Global.currentPlayer)
                 {
-                    addedRand--;
+                    addedRand = (addedRand + Global.BotList.Count - 1) % Global.BotList.Count;
                 }
 
                 // The field centre is placed about 1000 units from the bot, using the 1 and 1.2
@@ -410,7 +418,7 @@ namespace OreSome
                 if (t == RegionGenerator.RegionType.Badlands)
                 {
                     // The mob kind is redrawn here to choose the ship type.
-                    mobType = Global.rand.Next(0, 2);
+                    mobType = Global.rand.Next(0, 3);
                     //Spawn the new mob based on the room type
                     num = 401;
                     spawnCheck = Global.rand.Next(0, num);
@@ -484,7 +492,7 @@ namespace OreSome
                                 Global.BotList.Add(booster);
                             }
                         }
-                        else if (mobType == 3)
+                        else if (mobType == 2)
                         {
                             Vector2 newSpot = RegionGenerator.GetRandomPosition(testX, testY, 1000, 1, 2);
                             testX = (int)newSpot.X;
@@ -519,7 +527,7 @@ namespace OreSome
                 // The same rival ship spawns as in Badlands, but owned by OreStruck.
                 if (t == RegionGenerator.RegionType.Uncharted)
                 {
-                    mobType = Global.rand.Next(0, 2);
+                    mobType = Global.rand.Next(0, 3);
                     //Spawn the new mob based on the room type
                     num = 401;
                     spawnCheck = Global.rand.Next(0, num);
@@ -589,7 +597,7 @@ namespace OreSome
                                 Global.BotList.Add(booster);
                             }
                         }
-                        else if (mobType == 3)
+                        else if (mobType == 2)
                         {
                             Vector2 newSpot = RegionGenerator.GetRandomPosition(testX, testY, 1000, 1, 2);
                             testX = (int)newSpot.X;
@@ -623,7 +631,7 @@ namespace OreSome
                 // The same rival ship spawns again, owned by OreFull.
                 if (t == RegionGenerator.RegionType.Endgame)
                 {
-                    mobType = Global.rand.Next(0, 2);
+                    mobType = Global.rand.Next(0, 3);
                     //Spawn the new mob based on the room type
                     num = 401;
                     spawnCheck = Global.rand.Next(0, num);
@@ -693,7 +701,7 @@ namespace OreSome
                                 Global.BotList.Add(booster);
                             }
                         }
-                        else if (mobType == 3)
+                        else if (mobType == 2)
                         {
                             Vector2 newSpot = RegionGenerator.GetRandomPosition(testX, testY, 1000, 1, 2);
                             testX = (int)newSpot.X;
