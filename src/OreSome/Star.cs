@@ -46,8 +46,8 @@ namespace OreSome
         /// <summary>
         /// Ray-cast callback for the pulsar beams. Returning fraction clips the ray at each hit, so
         /// only closer fixtures are reported after that. Of those it keeps the nearest body whose
-        /// first fixture is not in Cat10, the category every star body uses, so beams pass through
-        /// stars. A hitFrac of 0 means nothing has been recorded yet.
+        /// first fixture is not in Cat10, the category every star body uses; a star returns -1, so
+        /// beams pass through stars. A hitFrac of 0 means nothing has been recorded yet.
         /// </summary>
         private static float StarCallback(Fixture hitFixture, Vector2 intersectionPoint, Vector2 intersectionNormal, float fraction)
         {
@@ -57,7 +57,7 @@ namespace OreSome
                 hitFrac = fraction;
             }
 
-            return fraction;
+            return hitFixture.Body != null && hitFixture.Body.FixtureList[0].CollisionCategories == Category.Cat10 ? -1 : fraction;
         }
 
         public Star()
@@ -271,6 +271,7 @@ namespace OreSome
                     pulsarLightRay = new Vector2((circleBody.Position.X + (float)(System.Math.Sin(circleBody.Rotation - (Math.PI / 2) - 0.05f) * length)), (circleBody.Position.Y - ((float)System.Math.Cos(circleBody.Rotation - (Math.PI / 2) - 0.05f) * length)));
 
                     hitBody = null;
+                    hitFrac = 0;
 
                     Global.world.RayCast(StarCallback, new Vector2(circleBody.Position.X, circleBody.Position.Y), pulsarLightRay);
 
@@ -284,6 +285,7 @@ namespace OreSome
                 pulsarLightRay = new Vector2((circleBody.Position.X + (float)(System.Math.Sin(circleBody.Rotation + (Math.PI / 2) + (beamSpread / 2f)) * length)), (circleBody.Position.Y - ((float)System.Math.Cos(circleBody.Rotation + (Math.PI / 2) + (beamSpread / 2f)) * length)));
 
                 hitBody = null;
+                hitFrac = 0;
 
                 Global.world.RayCast(StarCallback, new Vector2(circleBody.Position.X, circleBody.Position.Y), pulsarLightRay);
 
@@ -299,6 +301,7 @@ namespace OreSome
                     pulsarLightRay = new Vector2((circleBody.Position.X + (float)(System.Math.Sin(circleBody.Rotation - (Math.PI / 2) + 0.05f) * length)), (circleBody.Position.Y - ((float)System.Math.Cos(circleBody.Rotation - (Math.PI / 2) + 0.05f) * length)));
 
                     hitBody = null;
+                    hitFrac = 0;
 
                     Global.world.RayCast(StarCallback, new Vector2(circleBody.Position.X, circleBody.Position.Y), pulsarLightRay);
 
