@@ -354,7 +354,7 @@ namespace OreSome
                                 xDist = 0;
                                 xDist = target.Position.Y - punchingFist.Position.Y;
                                 thexSlope = yDist / xDist;
-                                theta = Math.Atan2(yDist, xDist);
+                                double punchTheta = Math.Atan2(yDist, xDist);
                                  int speed = 3800;
 
                                  if (yDist > 100)
@@ -402,7 +402,7 @@ namespace OreSome
                                      // names are swapped: yDist holds X and xDist holds Y.
                                      Vector2 slope = new Vector2((float)yDist, (float)xDist) * 200;
                                      punchingFist.ApplyLinearImpulse(slope);
-                                     punchingFist.Rotation = (float)(-theta);
+                                     punchingFist.Rotation = (float)(-punchTheta);
 
                                      Vector2 efp = new Vector2(punchingFist.Position.X + cameraPositionX, punchingFist.Position.Y + cameraPositionY);
                                      ExtendedParticleEffect.Trigger(attack, ref efp, 5f, punchingFist.Rotation, 10, new Vector2(), false, 1f);
