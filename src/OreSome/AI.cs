@@ -537,7 +537,7 @@ namespace OreSome
                                 }
                             }
                         }
-                        if (bot.abilityfired && bot.state != BotState.Aggressive && bot.dock != null && !bot.dock.isPowered)
+                        if (!bot.abilityfired && bot.state != BotState.Aggressive && bot.dock != null && !bot.dock.isPowered)
                         {
                             if (bot.GetType() == typeof(BreakerBot))
                             {
@@ -799,7 +799,7 @@ namespace OreSome
                                 }
                             }
                         }
-                        if (bot.abilityfired && bot.state != BotState.Aggressive && bot.dock != null && !bot.dock.isPowered)
+                        if (!bot.abilityfired && bot.state != BotState.Aggressive && bot.dock != null && !bot.dock.isPowered)
                         {
                             if (bot.GetType() == typeof(BreakerBot))
                             {
@@ -895,7 +895,7 @@ namespace OreSome
                                 }
                             }
                         }
-                        if (bot.abilityfired && bot.state != BotState.Aggressive && bot.dock != null && !bot.dock.isPowered)
+                        if (!bot.abilityfired && bot.state != BotState.Aggressive && bot.dock != null && !bot.dock.isPowered)
                         {
                             if (bot.GetType() == typeof(BreakerBot))
                             {
