@@ -168,7 +168,7 @@ namespace OreSome
                                 {
                                     for (int j = 0; j < Global.BotList.Count; j++)
                                     {
-                                        if (Global.BotList[j].owner != Global.currentPlayer)
+                                        if (Global.BotList[j].owner != owner)
                                         {
                                             if (Global.BotList[j].botBody == fixture.Body)
                                             {
