@@ -353,7 +353,7 @@ namespace OreSome
             // The research gate applies only to the current player. Bots owned by anyone else
             // always fire, with no research check. Every rocket method also resets the shared
             // cooldown to its maximum of 30.
-            if (owner != Global.currentPlayer || ResearchList.resList[28].isResearched)
+            if (owner != Global.currentPlayer || ResearchList.resList[78].isResearched)
             {
                 // The spawn point is 65 units (50 * 1.3) ahead along the facing. -sin(r - pi/2) =
                 // cos r and cos(r - pi/2) = sin r, and each term is truncated to int before the
@@ -373,7 +373,7 @@ namespace OreSome
         /// </summary>
         public void FireNebRocket()
         {
-            if (owner != Global.currentPlayer || ResearchList.resList[28].isResearched)
+            if (owner != Global.currentPlayer || ResearchList.resList[69].isResearched)
             {
                 NebProj k = new NebProj(-(int)(Math.Sin(botBody.Rotation - (1.5707963267948966)) * BUILDERBOT_SIZE * 1.3) + (int)botBody.Position.X, (int)(Math.Cos(botBody.Rotation - (1.5707963267948966)) * BUILDERBOT_SIZE * 1.3) + (int)botBody.Position.Y, cameraPositionX, cameraPositionY, owner);
                 k.LoadContent(conMan, Global.world);
