@@ -261,16 +261,16 @@ namespace OreSome
                             // Get nearest tent
                             float distX3 = fist1.Position.X - target.Position.X;
                             float distY3 = fist1.Position.Y - target.Position.Y;
-                            double dist3 = Math.Sqrt(distX3 * distX3 + distY3 * distY3);
+                            double dist3 = tent1Dead ? double.MaxValue : Math.Sqrt(distX3 * distX3 + distY3 * distY3);
                             float distX4 = fist2.Position.X - target.Position.X;
                             float distY4 = fist2.Position.Y - target.Position.Y;
-                            double dist4 = Math.Sqrt(distX4 * distX4 + distY4 * distY4);
+                            double dist4 = tent2Dead ? double.MaxValue : Math.Sqrt(distX4 * distX4 + distY4 * distY4);
                             float distX5 = fist3.Position.X - target.Position.X;
                             float distY5 = fist3.Position.Y - target.Position.Y;
-                            double dist5 = Math.Sqrt(distX5 * distX5 + distY5 * distY5);
+                            double dist5 = tent3Dead ? double.MaxValue : Math.Sqrt(distX5 * distX5 + distY5 * distY5);
                             float distX6 = fist4.Position.X - target.Position.X;
                             float distY6 = fist4.Position.Y - target.Position.Y;
-                            double dist6 = Math.Sqrt(distX6 * distX6 + distY6 * distY6);
+                            double dist6 = tent4Dead ? double.MaxValue : Math.Sqrt(distX6 * distX6 + distY6 * distY6);
                             // Punch with nearest tent
                             if (dist3 < dist4 && dist3 < dist5 && dist3 < dist6)
                             {

@@ -294,10 +294,10 @@ namespace OreSome
                             //select closer tentacle.
                             float x = fist1.Position.X - target.Position.X;
                             float y = fist1.Position.Y - target.Position.Y;
-                            double tent1dist = Math.Sqrt(x * x + y * y);
+                            double tent1dist = tent1Dead ? double.MaxValue : Math.Sqrt(x * x + y * y);
                             float x2 = fist2.Position.X - target.Position.X;
                             float y2 = fist2.Position.Y - target.Position.Y;
-                            double tent2dist = Math.Sqrt(x2 * x2 + y2 * y2);
+                            double tent2dist = tent2Dead ? double.MaxValue : Math.Sqrt(x2 * x2 + y2 * y2);
 
                             //punch with closer tentacle and set up LOS check
                             if (tent1dist < tent2dist)

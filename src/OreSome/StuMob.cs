@@ -328,10 +328,10 @@ namespace OreSome
                             lineofSight = false;
                             xdist = fist1.Position.X - target.Position.X;
                             ydist = fist1.Position.Y - target.Position.Y;
-                            double dist1f = Math.Sqrt((xdist * xdist) + (ydist * ydist));
+                            double dist1f = tent1Dead ? double.MaxValue : Math.Sqrt((xdist * xdist) + (ydist * ydist));
                             xdist = fist2.Position.X - target.Position.X;
                             ydist = fist2.Position.Y - target.Position.Y;
-                            double dist2f = Math.Sqrt((xdist * xdist) + (ydist * ydist));
+                            double dist2f = tent2Dead ? double.MaxValue : Math.Sqrt((xdist * xdist) + (ydist * ydist));
                             if (dist1f < dist2f && !fist1Attach)
                             {
                                 Punch(target, fist1);
