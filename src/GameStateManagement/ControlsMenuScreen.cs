@@ -37,6 +37,7 @@ namespace GameStateManagement
         /// Not read or written in this file.
         /// </summary>
         static int startingRes;
+        static SharedSaveDevice previousSaveDevice;
         
         MouseState aPrevMouse;
 
@@ -282,6 +283,9 @@ namespace GameStateManagement
 
             // Create a SaveDevice component and add it to the Game
             SharedSaveDevice saveDevice = new SharedSaveDevice();
+            if (previousSaveDevice != null)
+                ScreenManager.Game.Components.Remove(previousSaveDevice);
+            previousSaveDevice = saveDevice;
             (ScreenManager.Game).Components.Add(saveDevice);
 
             // Device chooser related logic
@@ -314,8 +318,8 @@ namespace GameStateManagement
         /// </summary>
         void BackMenuEntrySelected(object sender, PlayerIndexEventArgs e)
         {
-            // A new SharedSaveDevice is created and added to the game's components every time Back
-            // is chosen. SaveControls runs straight afterwards, before any device is selected by
+            // A new SharedSaveDevice takes the previous one's place in the game's components every
+            // time Back is chosen. SaveControls runs straight afterwards, before any device is selected by
             // the code shown.
             SaveLoadSetup();
             SaveLoad.SaveControls();

@@ -72,6 +72,7 @@ namespace GameStateManagement
         /// Set nowhere in this class.
         /// </summary>
         static int startingRes;
+        static SharedSaveDevice previousSaveDevice;
         /// <summary>
         /// Event handler for when the Load Last Auto Save menu entry is selected.
         /// </summary>
@@ -156,14 +157,16 @@ namespace GameStateManagement
 
         #region Easy Storage Device
         /// <summary>
-        /// Creates a new SharedSaveDevice and adds it to the game components on every load, so
-        /// repeated loads leave several in the list.
+        /// Creates a new SharedSaveDevice on every load and adds it to the game components in
+        /// place of the previous one.
         /// </summary>
         public void SaveLoadSetup()
         {
             EasyStorageSettings.SetSupportedLanguages(Language.French, Language.Spanish);
             SharedSaveDevice storageDevice = new SharedSaveDevice();
-
+            if (previousSaveDevice != null)
+                ScreenManager.Game.Components.Remove(previousSaveDevice);
+            previousSaveDevice = storageDevice;
             ScreenManager.Game.Components.Add(storageDevice);
 
             // Force makes the device selector come back after a cancel or disconnect instead of

@@ -18,6 +18,7 @@ namespace GameStateManagement
         MenuEntry save2MenuEntry;
         MenuEntry save3MenuEntry;
         MenuEntry savePlanEntry;
+        static SharedSaveDevice previousSaveDevice;
 
         #endregion
 
@@ -137,7 +138,9 @@ namespace GameStateManagement
 
             SharedSaveDevice saveDevice =
                 new SharedSaveDevice();
-
+            if (previousSaveDevice != null)
+                ScreenManager.Game.Components.Remove(previousSaveDevice);
+            previousSaveDevice = saveDevice;
             (ScreenManager.Game.Components).Add(saveDevice);
 
             // Cancelling the device prompt or disconnecting the device makes the player pick a
