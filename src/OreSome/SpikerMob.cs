@@ -109,7 +109,7 @@ namespace OreSome
                         RegionGenerator.RegionType reg = MapMenu.GetRegion(mobBody.Position);
 
                         // The timed spike volley only runs outside the Central, Badlands and
-                        // Uncharted regions; inside them specialCountdown is not changed.
+                        // Uncharted regions; inside them a countdown in the volley window runs down.
                         if (!(reg == RegionGenerator.RegionType.Central ||
                             reg == RegionGenerator.RegionType.Badlands ||
                             reg == RegionGenerator.RegionType.Uncharted))
@@ -160,10 +160,14 @@ namespace OreSome
                                 specialCountdown--;
                             }
                         }
+                        else if (specialCountdown > 0 && specialCountdown < 300)
+                        {
+                            specialCountdown--;
+                        }
 
                         // Normal roaming is paused during the volley window (countdown 1 to 299).
                         // If the mob enters an excluded region while the countdown is in that
-                        // window, the countdown stays put and roaming stays paused.
+                        // window, the countdown runs down without volleys.
                         if (specialCountdown >= 300 || specialCountdown == 0)
                         {
 
