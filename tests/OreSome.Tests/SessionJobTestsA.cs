@@ -328,6 +328,7 @@ namespace OreSome.Tests
         [Theory]
         [InlineData(1, "Sprites/frame2connecticon", 22, FrameType.TwoConnect)]
         [InlineData(2, "Sprites/frame2commandicon", 24, FrameType.TwoCommand)]
+        [InlineData(1, "Sprites/frame4connecticon", 25, FrameType.FourConnect)]
         public void TheBuyPanelPlacesAnUnbuiltFrameWithinRangeOnceResearched(int tab, string icon, int research, FrameType type)
         {
             (GameplayScreen screen, BuildBot builder) = NewGame();

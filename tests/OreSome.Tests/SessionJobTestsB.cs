@@ -175,6 +175,13 @@ namespace OreSome.Tests
             game.StepUntil(() => game.Top is GameplayScreen);
             game.Step(2);
             Assert.Null(MapMenu.mapPanel);
+
+            // Past the west rim the selected bot's cell index is negative: no sector, and the rim's name.
+            Bot builder = Global.BotList[0];
+            builder.isSelected = true;
+            builder.botBody.Position = new Vector2(-150000, 0);
+            game.Step(2);
+            Assert.Equal("Beyond the Outer Rim", Global.sector);
         }
 
         [Fact]
