@@ -1624,9 +1624,9 @@ namespace OreSome
                 // 20-pixel sprite gives a 15-pixel bar.
                 double per = (double)BOT_CURRENTHEALTH / (double)BOT_MAXHEALTH;
 
-                double card = (backgroundRectangle.Width * per);
+                double barWidth = (backgroundRectangle.Width * per);
 
-                spriteBatch.Draw(blank, new Rectangle(backgroundRectangle.X - (backgroundRectangle.Width / 2), backgroundRectangle.Y + 8 + (backgroundRectangle.Height / 2), (int)card, 2), c);
+                spriteBatch.Draw(blank, new Rectangle(backgroundRectangle.X - (backgroundRectangle.Width / 2), backgroundRectangle.Y + 8 + (backgroundRectangle.Height / 2), (int)barWidth, 2), c);
             }
         }
 

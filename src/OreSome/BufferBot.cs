@@ -80,9 +80,9 @@ namespace OreSome
             //regen systems healthy
             for (int i = 0; i < Global.BotList.Count; i++)
             {
-                float xdeez = botBody.Position.X - Global.BotList[i].botBody.Position.X;
-                float ydeez = botBody.Position.Y - Global.BotList[i].botBody.Position.Y;
-                double dist = Math.Sqrt((double)((xdeez * xdeez) + (ydeez*ydeez)));
+                float dx = botBody.Position.X - Global.BotList[i].botBody.Position.X;
+                float dy = botBody.Position.Y - Global.BotList[i].botBody.Position.Y;
+                double dist = Math.Sqrt((double)((dx * dx) + (dy*dy)));
                 // 300 is in world units and is compared against straight-line distance.
                 if ((dist < 300.0) && (Global.BotList[i] != this))
                     {

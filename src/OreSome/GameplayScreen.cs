@@ -3265,8 +3265,8 @@ namespace OreSome
             if (TransitionPosition > 0 || pauseAlpha > 0)
             {
                 // The backbuffer fade grows with the transition and with half of pauseAlpha.
-                float monkey = MathHelper.Lerp(1f - TransitionAlpha, 1f, pauseAlpha / 2);
-                ScreenManager.FadeBackBufferToBlack(monkey);
+                float fadeAlpha = MathHelper.Lerp(1f - TransitionAlpha, 1f, pauseAlpha / 2);
+                ScreenManager.FadeBackBufferToBlack(fadeAlpha);
             }
             if (!Global.isBlack)
             {
@@ -3286,12 +3286,12 @@ namespace OreSome
                         }
                     }
                 }
-                Matrix ass = Matrix.CreateTranslation(new Vector3(Global.cameraPosition - screenCenter, 0f)) *
+                Matrix backgroundTransform = Matrix.CreateTranslation(new Vector3(Global.cameraPosition - screenCenter, 0f)) *
                                       Matrix.CreateTranslation(new Vector3(screenCenter, 0f));
                 // The background is scaled by 1 - (1 - zoom) / 1.4 instead of by zoom, so it
                 // shrinks less than the world when zooming out and reads as farther away. For
                 // example, zoom 0.6 gives a scale of about 0.714.
-                ass = ass * Matrix.CreateScale(new Vector3(1 - ((1 - Global.zoom) / 1.4f), 1 - ((1 - Global.zoom) / 1.4f), 1));
+                backgroundTransform = backgroundTransform * Matrix.CreateScale(new Vector3(1 - ((1 - Global.zoom) / 1.4f), 1 - ((1 - Global.zoom) / 1.4f), 1));
 
 
                 batch.Begin(
@@ -3300,7 +3300,7 @@ namespace OreSome
                         null,
                         null,
                         null,
-                        null, ass);
+                        null, backgroundTransform);
 
                 // The background is tiled in cells four viewports wide and high. These indices
                 // pick the cell under the screen centre.
@@ -3972,14 +3972,14 @@ namespace OreSome
 
             // This batch uses no zoom scale, so the alert and placement ghost are drawn at screen
             // size.
-            Matrix mass = Matrix.CreateTranslation(new Vector3(Global.cameraPosition - screenCenter, 0f)) *
+            Matrix unscaledTransform = Matrix.CreateTranslation(new Vector3(Global.cameraPosition - screenCenter, 0f)) *
                                       Matrix.CreateTranslation(new Vector3(screenCenter, 0f));
             batch.Begin(SpriteSortMode.Deferred,
                         BlendState.AlphaBlend,
                        null,
                        null,
                        null,
-                       null, mass);
+                       null, unscaledTransform);
 
             if (Global.totalAlert != 0)
             {

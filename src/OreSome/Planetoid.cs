@@ -738,13 +738,13 @@ namespace OreSome
                     theSize = 50;
                 }
                 ExtendedParticleEffect.Trigger(planEffect, ref pos3, theSize * 2f, this.circleBody.Rotation, 28);
-                // Projects each velocity onto the rot direction. Example: rot = 0 gives foo =
+                // Projects each velocity onto the rot direction. Example: rot = 0 gives speedA =
                 // velocity.Y.
-                double foo = fixtureA.Body.LinearVelocity.X * Math.Cos(rot - Math.PI / 2) + fixtureA.Body.LinearVelocity.Y * Math.Cos(rot);
-                double bar = fixtureB.Body.LinearVelocity.X * Math.Cos(rot - Math.PI / 2) + fixtureB.Body.LinearVelocity.Y * Math.Cos(rot);
+                double speedA = fixtureA.Body.LinearVelocity.X * Math.Cos(rot - Math.PI / 2) + fixtureA.Body.LinearVelocity.Y * Math.Cos(rot);
+                double speedB = fixtureB.Body.LinearVelocity.X * Math.Cos(rot - Math.PI / 2) + fixtureB.Body.LinearVelocity.Y * Math.Cos(rot);
                 // Damage grows with sqrt(mass) times the projected speed difference. The absolute
                 // value is divided by 500, so for example a raw value of 1499 gives 2.
-                int a = (int)(Math.Sqrt(fixtureA.Body.Mass) * foo - Math.Sqrt(fixtureB.Body.Mass) * bar);
+                int a = (int)(Math.Sqrt(fixtureA.Body.Mass) * speedA - Math.Sqrt(fixtureB.Body.Mass) * speedB);
                 if(a<0)a*=-1;
                 a = (int)(a/500);
                 System.Console.Write("");

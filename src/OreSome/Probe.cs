@@ -82,9 +82,9 @@ namespace OreSome
             mRotation = (float)System.Math.Atan2(theImpulse.Y, theImpulse.X);
 
             //Generate a particle effect position at the base of the bot
-            Vector2 chaos = new Vector2((float)((-(int)(Math.Sin((float)botBody.Rotation - MathHelper.PiOver2) * -7)) + (int)botBody.Position.X + cameraPositionX), (float)((int)(Math.Cos((float)botBody.Rotation - MathHelper.PiOver2) * -7) + (int)botBody.Position.Y + cameraPositionY));
+            Vector2 enginePos = new Vector2((float)((-(int)(Math.Sin((float)botBody.Rotation - MathHelper.PiOver2) * -7)) + (int)botBody.Position.X + cameraPositionX), (float)((int)(Math.Cos((float)botBody.Rotation - MathHelper.PiOver2) * -7) + (int)botBody.Position.Y + cameraPositionY));
             int rad = (int)(BOT_SIZE / 2);
-            ExtendedParticleEffect.Trigger(engine, ref chaos, rad, botBody.Rotation + (float)((3*Math.PI)/2), 1);
+            ExtendedParticleEffect.Trigger(engine, ref enginePos, rad, botBody.Rotation + (float)((3*Math.PI)/2), 1);
 
             // The first update does damage right away. After that there is 1 point of world damage
             // every 31 updates: 30 countdown updates, then one damaging update.

@@ -249,15 +249,13 @@ namespace OreSome
                                         {
                                             float xdist1 = thisMob.mobBody.Position.X - fixture.Body.Position.X;
                                             float ydist1 = thisMob.mobBody.Position.Y - fixture.Body.Position.Y;
-                                            // Despite the name this is a straight-line distance,
-                                            // not an angle.
-                                            double shootAngle1 = Math.Sqrt(xdist1 * xdist1 + ydist1 * ydist1);
+                                            double targetDist = Math.Sqrt(xdist1 * xdist1 + ydist1 * ydist1);
 
                                             //chooses closest body
-                                            if (shootAngle1 < closest1)
+                                            if (targetDist < closest1)
                                             {
                                                 target = fixture.Body;
-                                                closest1 = shootAngle1;
+                                                closest1 = targetDist;
                                             }
                                         }
                                     }

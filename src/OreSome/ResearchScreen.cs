@@ -95,7 +95,7 @@ namespace OreSome
             SpriteFont font = ScreenManager.Font;
             spriteBatch.Begin();
 
-            string blat = "";
+            string bodyText = "";
            
             for (int i = 0; i < MenuEntries.Count; i++)
             {
@@ -126,7 +126,7 @@ namespace OreSome
 
             spriteBatch.DrawString(font, "Research", titlePosition, titleColor, 0,
                                    titleOrigin, titleScale, SpriteEffects.None, 0);
-            spriteBatch.DrawString(font, WrapText(font, blat, 480), new Vector2(250, titlePosition.Y + 40), new Color(192, 192, 192) * TransitionAlpha, 0,
+            spriteBatch.DrawString(font, WrapText(font, bodyText, 480), new Vector2(250, titlePosition.Y + 40), new Color(192, 192, 192) * TransitionAlpha, 0,
                                    titleOrigin, titleScale, SpriteEffects.None, 0);
             spriteBatch.End();
         }
