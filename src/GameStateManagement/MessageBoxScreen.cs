@@ -30,8 +30,8 @@ namespace GameStateManagement {
         MouseState aPrevMouse;
 
 
-        bool select = false;
-        bool select2 = false;
+        bool okHovered = false;
+        bool cancelHovered = false;
         #endregion
 
         #region Events
@@ -103,32 +103,32 @@ namespace GameStateManagement {
                 // selected.
                 if (aCurMouse.X < viewport.Width / 2 - (2*35) && aCurMouse.X > viewport.Width / 2 - 150)
                 {
-                    select = true;
-                    select2 = false;
+                    okHovered = true;
+                    cancelHovered = false;
                 }
                 else if (aCurMouse.X > viewport.Width / 2 + (2*35) && aCurMouse.X < viewport.Width / 2 + 150)
                 {
-                    select = false;
-                    select2 = true;
+                    okHovered = false;
+                    cancelHovered = true;
                 }
                 else
                 {
-                    select = false;
-                    select2 = false;
+                    okHovered = false;
+                    cancelHovered = false;
                 }
 
             }
             else
             {
-                select = false;
-                select2 = false;
+                okHovered = false;
+                cancelHovered = false;
             }
             
             // A mouse click counts on the frame the left button is released after being pressed,
             // while the pointer is over the button. The menu-select key is checked first, so it
             // wins over cancel on the same frame.
             if (input.IsMenuSelect(ControllingPlayer, out playerIndex) || 
-                (aCurMouse.LeftButton == ButtonState.Released && aPrevMouse.LeftButton == ButtonState.Pressed && select))
+                (aCurMouse.LeftButton == ButtonState.Released && aPrevMouse.LeftButton == ButtonState.Pressed && okHovered))
             {
                 // Raise the accepted event, then exit the message box.
                 if (Accepted != null)
@@ -137,7 +137,7 @@ namespace GameStateManagement {
                 ExitScreen();
             }
             else if (input.IsMenuCancel(ControllingPlayer, out playerIndex) ||
-                (aCurMouse.LeftButton == ButtonState.Released && aPrevMouse.LeftButton == ButtonState.Pressed && select2))
+                (aCurMouse.LeftButton == ButtonState.Released && aPrevMouse.LeftButton == ButtonState.Pressed && cancelHovered))
             {
                 // Raise the cancelled event, then exit the message box.
                 if (Cancelled != null)
@@ -198,7 +198,7 @@ namespace GameStateManagement {
             textSize = font.MeasureString(usageText);
             textPosition = (viewportSize - textSize) / 2;
             // OK turns light blue while hovered. Otherwise it keeps the transition-faded colour.
-            if (select)
+            if (okHovered)
             {
                 color = new Color(100, 100, 255);
             }
@@ -209,7 +209,7 @@ namespace GameStateManagement {
 
             textSize = font.MeasureString(usageText2);
             textPosition = (viewportSize - textSize) / 2;
-            if (select2)
+            if (cancelHovered)
             {
                 color = new Color(100, 100, 255);
             }

@@ -85,30 +85,30 @@ namespace OreSome
                     // this both angles lie in [0, 2π).
                     motherRot = 2 * Math.PI - motherRot;
 
-                    // insane is set when the gap between the two angles is more than π, meaning
+                    // wrapped is set when the gap between the two angles is more than π, meaning
                     // the shorter way round crosses 0/2π. Example: mother 0.2 and child 6.1 differ
                     // by 5.9, so the short way is to increase child past 2π.
-                    bool insane = false;
+                    bool wrapped = false;
 
                     if (motherRot > childRot)
                     {
                         if (motherRot - childRot > Math.PI)
                         {
-                            insane = true;
+                            wrapped = true;
                         }
                     }
                     else
                     {
                         if (childRot - motherRot > Math.PI)
                         {
-                            insane = true;
+                            wrapped = true;
                         }
                     }
 
                     // The child takes the short way towards motherRot: up when the target is ahead
                     // without wrapping, or behind but reached by wrapping. Otherwise it goes down.
-                    if ((motherRot > childRot && !insane) ||
-                        (motherRot < childRot && insane))
+                    if ((motherRot > childRot && !wrapped) ||
+                        (motherRot < childRot && wrapped))
                     {
                         uBotList[i].botBody.Rotation = uBotList[i].botBody.Rotation + 0.1f;
                     }
@@ -152,27 +152,27 @@ namespace OreSome
 
                     motherRot = 2 * Math.PI - motherRot;
 
-                    bool insane = false;
+                    bool wrapped = false;
 
                     if (motherRot > childRot)
                     {
                         if (motherRot - childRot > Math.PI)
                         {
-                            insane = true;
+                            wrapped = true;
                         }
                     }
                     else
                     {
                         if (childRot - motherRot > Math.PI)
                         {
-                            insane = true;
+                            wrapped = true;
                         }
                     }
 
                     // The signs are the opposite of FrameRightTurn: the child moves away from the
                     // short-way direction to motherRot.
-                    if ((motherRot > childRot && !insane) ||
-                        (motherRot < childRot && insane))
+                    if ((motherRot > childRot && !wrapped) ||
+                        (motherRot < childRot && wrapped))
                     {
                         uBotList[i].botBody.Rotation = uBotList[i].botBody.Rotation - 0.1f;
                     }
@@ -216,28 +216,28 @@ namespace OreSome
                     if (motherRot < 0)
                         motherRot = 2 * Math.PI + motherRot;
 
-                    bool insane = false;
+                    bool wrapped = false;
 
                     if (motherRot > childRot)
                     {
                         if (motherRot - childRot > Math.PI)
                         {
-                            insane = true;
+                            wrapped = true;
                         }
                     }
                     else
                     {
                         if (childRot - motherRot > Math.PI)
                         {
-                            insane = true;
+                            wrapped = true;
                         }
                     }
 
                     // The step moves the child away from motherRot along the short way. A heading
                     // stepped away from a target settles on its opposite, so children end up near
                     // b's rotation (motherRot - π).
-                    if ((motherRot > childRot && !insane) ||
-                        (motherRot < childRot && insane))
+                    if ((motherRot > childRot && !wrapped) ||
+                        (motherRot < childRot && wrapped))
                     {
                         uBotList[i].botBody.Rotation = uBotList[i].botBody.Rotation - 0.1f;
                     }
@@ -279,25 +279,25 @@ namespace OreSome
                     if (motherRot < 0)
                         motherRot = 2 * Math.PI + motherRot;
 
-                    bool insane = false;
+                    bool wrapped = false;
 
                     if (motherRot > childRot)
                     {
                         if (motherRot - childRot > Math.PI)
                         {
-                            insane = true;
+                            wrapped = true;
                         }
                     }
                     else
                     {
                         if (childRot - motherRot > Math.PI)
                         {
-                            insane = true;
+                            wrapped = true;
                         }
                     }
 
-                    if ((motherRot > childRot && !insane) ||
-                        (motherRot < childRot && insane))
+                    if ((motherRot > childRot && !wrapped) ||
+                        (motherRot < childRot && wrapped))
                     {
                         uBotList[i].botBody.Rotation = uBotList[i].botBody.Rotation - 0.1f;
                     }
@@ -339,25 +339,25 @@ namespace OreSome
                     if (motherRot < 0)
                         motherRot = 2 * Math.PI + motherRot;
 
-                    bool insane = false;
+                    bool wrapped = false;
 
                     if (motherRot > childRot)
                     {
                         if (motherRot - childRot > Math.PI)
                         {
-                            insane = true;
+                            wrapped = true;
                         }
                     }
                     else
                     {
                         if (childRot - motherRot > Math.PI)
                         {
-                            insane = true;
+                            wrapped = true;
                         }
                     }
 
-                    if ((motherRot > childRot && !insane) ||
-                        (motherRot < childRot && insane))
+                    if ((motherRot > childRot && !wrapped) ||
+                        (motherRot < childRot && wrapped))
                     {
                         uBotList[i].botBody.Rotation = uBotList[i].botBody.Rotation - 0.1f;
                     }
@@ -399,25 +399,25 @@ namespace OreSome
                     if (motherRot < 0)
                         motherRot = 2 * Math.PI + motherRot;
 
-                    bool insane = false;
+                    bool wrapped = false;
 
                     if (motherRot > childRot)
                     {
                         if (motherRot - childRot > Math.PI)
                         {
-                            insane = true;
+                            wrapped = true;
                         }
                     }
                     else
                     {
                         if (childRot - motherRot > Math.PI)
                         {
-                            insane = true;
+                            wrapped = true;
                         }
                     }
 
-                    if ((motherRot > childRot && !insane) ||
-                        (motherRot < childRot && insane))
+                    if ((motherRot > childRot && !wrapped) ||
+                        (motherRot < childRot && wrapped))
                     {
                         uBotList[i].botBody.Rotation = uBotList[i].botBody.Rotation - 0.1f;
                     }

@@ -355,63 +355,63 @@ namespace OreSome
                     // (pos2 and the others) do not.
                     Vector2 pos = new Vector2(dock.parentFrame.frameBody.Position.X + cameraPositionX, dock.parentFrame.frameBody.Position.Y + cameraPositionY);
                     float dis = 35f;
-                    Vector2 roration = new Vector2((float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis), (float)-(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis));
-                    pos = roration + pos;
+                    Vector2 forwardOffset = new Vector2((float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis), (float)-(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis));
+                    pos = forwardOffset + pos;
 
                     dis = 0f;
-                    Vector2 roration2 = new Vector2((float)(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis), (float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis));
-                    pos = roration2 + pos;
+                    Vector2 sideOffset = new Vector2((float)(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis), (float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis));
+                    pos = sideOffset + pos;
 
                     Vector2 pos2 = new Vector2(dock.parentFrame.frameBody.Position.X, dock.parentFrame.frameBody.Position.Y);
                     dis = 35f;
-                    roration = new Vector2((float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis), (float)-(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis));
-                    pos2 = roration + pos2;
+                    forwardOffset = new Vector2((float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis), (float)-(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis));
+                    pos2 = forwardOffset + pos2;
 
                     dis = 0f;
-                    roration2 = new Vector2((float)(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis), (float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis));
-                    pos2 = roration2 + pos2;
+                    sideOffset = new Vector2((float)(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis), (float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis));
+                    pos2 = sideOffset + pos2;
 
                     BlowCone((int)pos2.X, (int)pos2.Y, dock.parentFrame.frameBody.Rotation + (float)Math.PI / 2, 500, 1f, owner, mod);
                     ExtendedParticleEffect.Trigger(blow, ref pos, 30f, dock.parentFrame.frameBody.Rotation - ((float)Math.PI / 2), 3, new Vector2(), false, 1f);
 
                     Vector2 pos3 = new Vector2(dock.parentFrame.frameBody.Position.X + cameraPositionX, dock.parentFrame.frameBody.Position.Y + cameraPositionY);
                     dis = 65f;
-                    roration = new Vector2((float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis), (float)-(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis));
-                    pos3 = roration + pos3;
+                    forwardOffset = new Vector2((float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis), (float)-(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis));
+                    pos3 = forwardOffset + pos3;
 
                     dis = -70f;
-                    roration2 = new Vector2((float)(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis), (float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis));
-                    pos3 = roration2 + pos3;
+                    sideOffset = new Vector2((float)(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis), (float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis));
+                    pos3 = sideOffset + pos3;
 
                     Vector2 pos2a = new Vector2(dock.parentFrame.frameBody.Position.X, dock.parentFrame.frameBody.Position.Y);
                     dis = 65f;
-                    roration = new Vector2((float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis), (float)-(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis));
-                    pos2a = roration + pos2a;
+                    forwardOffset = new Vector2((float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis), (float)-(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis));
+                    pos2a = forwardOffset + pos2a;
 
                     dis = -70f;
-                    roration2 = new Vector2((float)(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis), (float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis));
-                    pos2a = roration2 + pos2a;
+                    sideOffset = new Vector2((float)(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis), (float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis));
+                    pos2a = sideOffset + pos2a;
 
                     BlowCone((int)pos2a.X, (int)pos2a.Y, dock.parentFrame.frameBody.Rotation + (float)Math.PI / 2, 500, 1f, owner, mod);
                     ExtendedParticleEffect.Trigger(blow, ref pos3, 30f, dock.parentFrame.frameBody.Rotation - ((float)Math.PI / 2), 3, new Vector2(), false, 1f);
 
                     Vector2 pos4 = new Vector2(dock.parentFrame.frameBody.Position.X + cameraPositionX, dock.parentFrame.frameBody.Position.Y + cameraPositionY);
                     dis = 65f;
-                    roration = new Vector2((float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis), (float)-(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis));
-                    pos4 = roration + pos4;
+                    forwardOffset = new Vector2((float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis), (float)-(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis));
+                    pos4 = forwardOffset + pos4;
 
                     dis = 70f;
-                    roration2 = new Vector2((float)(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis), (float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis));
-                    pos4 = roration2 + pos4;
+                    sideOffset = new Vector2((float)(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis), (float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis));
+                    pos4 = sideOffset + pos4;
 
                     Vector2 pos2b = new Vector2(dock.parentFrame.frameBody.Position.X, dock.parentFrame.frameBody.Position.Y);
                     dis = 65f;
-                    roration = new Vector2((float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis), (float)-(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis));
-                    pos2b = roration + pos2b;
+                    forwardOffset = new Vector2((float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis), (float)-(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis));
+                    pos2b = forwardOffset + pos2b;
 
                     dis = 70f;
-                    roration2 = new Vector2((float)(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis), (float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis));
-                    pos2b = roration2 + pos2b;
+                    sideOffset = new Vector2((float)(Math.Cos(dock.parentFrame.frameBody.Rotation) * dis), (float)(Math.Sin(dock.parentFrame.frameBody.Rotation) * dis));
+                    pos2b = sideOffset + pos2b;
 
                     BlowCone((int)pos2b.X, (int)pos2b.Y, dock.parentFrame.frameBody.Rotation + (float)Math.PI / 2, 500, 1f, owner, mod);
                     ExtendedParticleEffect.Trigger(blow, ref pos4, 30f, dock.parentFrame.frameBody.Rotation - ((float)Math.PI / 2), 3, new Vector2(), false, 1f);

@@ -182,9 +182,9 @@ namespace OreSome
                                 {
                                     if (fixture.Body == Global.BotList[i].botBody && Global.BotList[i].owner != BotOwner.OreFull)
                                     {
-                                        float DeltaXBetweenBobAndOre = mobBody.Position.X - (fixture.Body).Position.X;
-                                        float DeltaYBetweenBobAndOre = mobBody.Position.Y - (fixture.Body).Position.Y;
-                                        double distance = Math.Sqrt(DeltaXBetweenBobAndOre * DeltaXBetweenBobAndOre + DeltaYBetweenBobAndOre * DeltaYBetweenBobAndOre);
+                                        float dx = mobBody.Position.X - (fixture.Body).Position.X;
+                                        float dy = mobBody.Position.Y - (fixture.Body).Position.Y;
+                                        double distance = Math.Sqrt(dx * dx + dy * dy);
                                         if (distance < closest)
                                         {
                                             target = fixture.Body;
@@ -211,9 +211,9 @@ namespace OreSome
                     // target to the boss. The movement code below depends on this order: it uses
                     // Sin for X and Cos for Y.
                     double theta = Math.Atan2(xdifference, ydifference);
-                    float DeltaXBetweenBobAndOre = mobBody.Position.X - (target).Position.X;
-                    float DeltaYBetweenBobAndOre = mobBody.Position.Y - (target).Position.Y;
-                    double distance2 = Math.Sqrt(DeltaXBetweenBobAndOre * DeltaXBetweenBobAndOre + DeltaYBetweenBobAndOre * DeltaYBetweenBobAndOre);
+                    float dx = mobBody.Position.X - (target).Position.X;
+                    float dy = mobBody.Position.Y - (target).Position.Y;
+                    double distance2 = Math.Sqrt(dx * dx + dy * dy);
                     #endregion
                     #region Punching
                     // Fists are only swung at a target within 600 units of the boss centre.
@@ -700,8 +700,8 @@ namespace OreSome
             // The position is stored and handed to the next frame's Trigger call for this eye.
             eye1Last = position;
             float rightness = -30;
-            Vector2 poseau = new Vector2(mobBody.Position.X + cameraPositionX, mobBody.Position.Y + cameraPositionY) + new Vector2((float)Math.Cos(-mobBody.Rotation + Math.PI) * rightness, -(float)Math.Sin(-mobBody.Rotation + Math.PI) * rightness) + new Vector2((float)Math.Sin(mobBody.Rotation + Math.PI) * leftness, -(float)Math.Cos(mobBody.Rotation + Math.PI) * leftness);
-            ExtendedParticleEffect.Trigger(mobeffect2, ref poseau, 12, mobBody.Rotation, 29, eye2Last, false, 1f);
+            Vector2 eye2Position = new Vector2(mobBody.Position.X + cameraPositionX, mobBody.Position.Y + cameraPositionY) + new Vector2((float)Math.Cos(-mobBody.Rotation + Math.PI) * rightness, -(float)Math.Sin(-mobBody.Rotation + Math.PI) * rightness) + new Vector2((float)Math.Sin(mobBody.Rotation + Math.PI) * leftness, -(float)Math.Cos(mobBody.Rotation + Math.PI) * leftness);
+            ExtendedParticleEffect.Trigger(mobeffect2, ref eye2Position, 12, mobBody.Rotation, 29, eye2Last, false, 1f);
             spriteBatch.Draw(tex, new Vector2(backgroundRectangle.X, backgroundRectangle.Y), new Rectangle(0, 0, 328, 245), Color.White, mobBody.Rotation, new Vector2(Size.Width / 2, Size.Height / 2), scale, SpriteEffects.None, 0);
             // The body sprite pulses between 0.95 and 1.05 scale in steps of 0.0007. That is about
             // 143 draw calls each way.
@@ -718,34 +718,34 @@ namespace OreSome
             {
                 scaleReverse = false;
             }
-            eye2Last = poseau;
+            eye2Last = eye2Position;
             leftness = 10f;
             forwardness = 55f;
-            Vector2 poseat = new Vector2(mobBody.Position.X + cameraPositionX, mobBody.Position.Y + cameraPositionY) + new Vector2((float)Math.Cos(-mobBody.Rotation + Math.PI) * forwardness, -(float)Math.Sin(-mobBody.Rotation + Math.PI) * forwardness) + new Vector2((float)Math.Sin(mobBody.Rotation + Math.PI) * leftness, -(float)Math.Cos(mobBody.Rotation + Math.PI) * leftness);
-            ExtendedParticleEffect.Trigger(mobeffect3, ref poseat, 10, mobBody.Rotation, 29, eye3Last, false, 1f);
-            eye3Last = poseat;
+            Vector2 eye3Position = new Vector2(mobBody.Position.X + cameraPositionX, mobBody.Position.Y + cameraPositionY) + new Vector2((float)Math.Cos(-mobBody.Rotation + Math.PI) * forwardness, -(float)Math.Sin(-mobBody.Rotation + Math.PI) * forwardness) + new Vector2((float)Math.Sin(mobBody.Rotation + Math.PI) * leftness, -(float)Math.Cos(mobBody.Rotation + Math.PI) * leftness);
+            ExtendedParticleEffect.Trigger(mobeffect3, ref eye3Position, 10, mobBody.Rotation, 29, eye3Last, false, 1f);
+            eye3Last = eye3Position;
             rightness = -45;
-            Vector2 posing = new Vector2(mobBody.Position.X + cameraPositionX, mobBody.Position.Y + cameraPositionY) + new Vector2((float)Math.Cos(-mobBody.Rotation + Math.PI) * rightness, -(float)Math.Sin(-mobBody.Rotation + Math.PI) * rightness) + new Vector2((float)Math.Sin(mobBody.Rotation + Math.PI) * leftness, -(float)Math.Cos(mobBody.Rotation + Math.PI) * leftness);
-            ExtendedParticleEffect.Trigger(mobeffect4, ref posing, 10, mobBody.Rotation, 29, eye4Last, false, 1f);
-            eye4Last = posing;
+            Vector2 eye4Position = new Vector2(mobBody.Position.X + cameraPositionX, mobBody.Position.Y + cameraPositionY) + new Vector2((float)Math.Cos(-mobBody.Rotation + Math.PI) * rightness, -(float)Math.Sin(-mobBody.Rotation + Math.PI) * rightness) + new Vector2((float)Math.Sin(mobBody.Rotation + Math.PI) * leftness, -(float)Math.Cos(mobBody.Rotation + Math.PI) * leftness);
+            ExtendedParticleEffect.Trigger(mobeffect4, ref eye4Position, 10, mobBody.Rotation, 29, eye4Last, false, 1f);
+            eye4Last = eye4Position;
             leftness = 10f;
             forwardness = 25f;
-            Vector2 posation = new Vector2(mobBody.Position.X + cameraPositionX, mobBody.Position.Y + cameraPositionY) + new Vector2((float)Math.Cos(-mobBody.Rotation + Math.PI) * forwardness, -(float)Math.Sin(-mobBody.Rotation + Math.PI) * forwardness) + new Vector2((float)Math.Sin(mobBody.Rotation + Math.PI) * leftness, -(float)Math.Cos(mobBody.Rotation + Math.PI) * leftness);
-            ExtendedParticleEffect.Trigger(mobeffect5, ref posation, 10, mobBody.Rotation, 29, eye5Last, false, 1f);
-            eye5Last = posation;
+            Vector2 eye5Position = new Vector2(mobBody.Position.X + cameraPositionX, mobBody.Position.Y + cameraPositionY) + new Vector2((float)Math.Cos(-mobBody.Rotation + Math.PI) * forwardness, -(float)Math.Sin(-mobBody.Rotation + Math.PI) * forwardness) + new Vector2((float)Math.Sin(mobBody.Rotation + Math.PI) * leftness, -(float)Math.Cos(mobBody.Rotation + Math.PI) * leftness);
+            ExtendedParticleEffect.Trigger(mobeffect5, ref eye5Position, 10, mobBody.Rotation, 29, eye5Last, false, 1f);
+            eye5Last = eye5Position;
             rightness = -15;
-            Vector2 posaque = new Vector2(mobBody.Position.X + cameraPositionX, mobBody.Position.Y + cameraPositionY) + new Vector2((float)Math.Cos(-mobBody.Rotation + Math.PI) * rightness, -(float)Math.Sin(-mobBody.Rotation + Math.PI) * rightness) + new Vector2((float)Math.Sin(mobBody.Rotation + Math.PI) * leftness, -(float)Math.Cos(mobBody.Rotation + Math.PI) * leftness);
-            ExtendedParticleEffect.Trigger(mobeffect6, ref posaque, 10, mobBody.Rotation, 29, eye6Last, false, 1f);
-            eye6Last = posaque;
+            Vector2 eye6Position = new Vector2(mobBody.Position.X + cameraPositionX, mobBody.Position.Y + cameraPositionY) + new Vector2((float)Math.Cos(-mobBody.Rotation + Math.PI) * rightness, -(float)Math.Sin(-mobBody.Rotation + Math.PI) * rightness) + new Vector2((float)Math.Sin(mobBody.Rotation + Math.PI) * leftness, -(float)Math.Cos(mobBody.Rotation + Math.PI) * leftness);
+            ExtendedParticleEffect.Trigger(mobeffect6, ref eye6Position, 10, mobBody.Rotation, 29, eye6Last, false, 1f);
+            eye6Last = eye6Position;
             leftness = 25f;
             forwardness = 40f;
-            Vector2 posie = new Vector2(mobBody.Position.X + cameraPositionX, mobBody.Position.Y + cameraPositionY) + new Vector2((float)Math.Cos(-mobBody.Rotation + Math.PI) * forwardness, -(float)Math.Sin(-mobBody.Rotation + Math.PI) * forwardness) + new Vector2((float)Math.Sin(mobBody.Rotation + Math.PI) * leftness, -(float)Math.Cos(mobBody.Rotation + Math.PI) * leftness);
-            ExtendedParticleEffect.Trigger(mobeffect7, ref posie, 10, mobBody.Rotation, 29, eye7Last, false, 1f);
-            eye7Last = posie;
+            Vector2 eye7Position = new Vector2(mobBody.Position.X + cameraPositionX, mobBody.Position.Y + cameraPositionY) + new Vector2((float)Math.Cos(-mobBody.Rotation + Math.PI) * forwardness, -(float)Math.Sin(-mobBody.Rotation + Math.PI) * forwardness) + new Vector2((float)Math.Sin(mobBody.Rotation + Math.PI) * leftness, -(float)Math.Cos(mobBody.Rotation + Math.PI) * leftness);
+            ExtendedParticleEffect.Trigger(mobeffect7, ref eye7Position, 10, mobBody.Rotation, 29, eye7Last, false, 1f);
+            eye7Last = eye7Position;
             rightness = -30f;
-            Vector2 poseig = new Vector2(mobBody.Position.X + cameraPositionX, mobBody.Position.Y + cameraPositionY) + new Vector2((float)Math.Cos(-mobBody.Rotation + Math.PI) * rightness, -(float)Math.Sin(-mobBody.Rotation + Math.PI) * rightness) + new Vector2((float)Math.Sin(mobBody.Rotation + Math.PI) * leftness, -(float)Math.Cos(mobBody.Rotation + Math.PI) * leftness);
-            ExtendedParticleEffect.Trigger(mobeffect8, ref poseig, 10, mobBody.Rotation, 29, eye8Last, false, 1f);
-            eye8Last = poseig;
+            Vector2 eye8Position = new Vector2(mobBody.Position.X + cameraPositionX, mobBody.Position.Y + cameraPositionY) + new Vector2((float)Math.Cos(-mobBody.Rotation + Math.PI) * rightness, -(float)Math.Sin(-mobBody.Rotation + Math.PI) * rightness) + new Vector2((float)Math.Sin(mobBody.Rotation + Math.PI) * leftness, -(float)Math.Cos(mobBody.Rotation + Math.PI) * leftness);
+            ExtendedParticleEffect.Trigger(mobeffect8, ref eye8Position, 10, mobBody.Rotation, 29, eye8Last, false, 1f);
+            eye8Last = eye8Position;
         }
 
         public override void DrawTentacles(SpriteBatch spriteBatch)

@@ -1153,18 +1153,18 @@ namespace OreSome
             // body rotation grows.
             desiredheadingAngle = 2 * Math.PI - desiredheadingAngle;
 
-            //irrelevant angles
-            bool irrelevant = false;
+            //wrapped angles
+            bool wrapped = false;
             // If the two angles are more than half a turn apart, the short way round crosses zero.
-            // The turn direction is then inverted through the irrelevant flag.
+            // The turn direction is then inverted through the wrapped flag.
             if (desiredheadingAngle > botheadingAngle)
             {
-                if (desiredheadingAngle - botheadingAngle > Math.PI) { irrelevant = true; }
+                if (desiredheadingAngle - botheadingAngle > Math.PI) { wrapped = true; }
             }
-            else { if (botheadingAngle - desiredheadingAngle > Math.PI) { irrelevant = true; } }
+            else { if (botheadingAngle - desiredheadingAngle > Math.PI) { wrapped = true; } }
 
 
-            bool direction = ((botheadingAngle < desiredheadingAngle && !irrelevant) || (botheadingAngle > desiredheadingAngle && irrelevant));
+            bool direction = ((botheadingAngle < desiredheadingAngle && !wrapped) || (botheadingAngle > desiredheadingAngle && wrapped));
 
             double botHeadingAngleFromZero = (botBody.Rotation + (Math.PI / 2)) % (2 * Math.PI);
             if (botHeadingAngleFromZero < 0) { botHeadingAngleFromZero = 2 * Math.PI + botHeadingAngleFromZero; }
@@ -1235,13 +1235,13 @@ namespace OreSome
             if (desiredheadingAngle < 0) { desiredheadingAngle = 2 * Math.PI + desiredheadingAngle; }
             desiredheadingAngle = 2 * Math.PI - desiredheadingAngle;
 
-            //irrelevant angles
-            bool irrelevant = false;
+            //wrapped angles
+            bool wrapped = false;
             if (desiredheadingAngle > botheadingAngle)
             {
-                if (desiredheadingAngle - botheadingAngle > Math.PI) { irrelevant = true; }
+                if (desiredheadingAngle - botheadingAngle > Math.PI) { wrapped = true; }
             }
-            else { if (botheadingAngle - desiredheadingAngle > Math.PI) { irrelevant = true; } }
+            else { if (botheadingAngle - desiredheadingAngle > Math.PI) { wrapped = true; } }
 
             double botHeadingAngleFromZero = (botBody.Rotation + (Math.PI / 2)) % (2 * Math.PI);
             if (botHeadingAngleFromZero < 0) { botHeadingAngleFromZero = 2 * Math.PI + botHeadingAngleFromZero; }
@@ -1274,7 +1274,7 @@ namespace OreSome
                 (utterDifferenceBetweenDesiredAndCurrentHeadings > 0 && utterDifferenceBetweenDesiredAndCurrentHeadings < .05))
             {
             }
-            else if ((desiredheadingAngle > botheadingAngle && !irrelevant) || (desiredheadingAngle < botheadingAngle && irrelevant))
+            else if ((desiredheadingAngle > botheadingAngle && !wrapped) || (desiredheadingAngle < botheadingAngle && wrapped))
             {
                 Action.TurnBotLeft(this);
             }

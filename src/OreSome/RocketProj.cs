@@ -150,20 +150,20 @@ namespace OreSome
                 angleTarget = MathHelper.TwoPi + angleTarget;
             }
             angleTarget = MathHelper.TwoPi - angleTarget;
-            bool pos = false;
+            bool wrapped = false;
             if (angleTarget > angle)
             {
-                // pos marks that the shorter way round crosses the 0/2pi wrap.
+                // wrapped marks that the shorter way round crosses the 0/2pi wrap.
                 if ((angleTarget - angle) > MathHelper.Pi)
                 {
-                    pos = true;
+                    wrapped = true;
                 }
             }
             else
             {
                 if ((angle - angleTarget) > MathHelper.Pi)
                 {
-                    pos = true;
+                    wrapped = true;
                 }
             }
             double angleCur = (projBody.Rotation + MathHelper.PiOver2) % MathHelper.TwoPi; //multiply by     180/pi to get degrees
@@ -193,7 +193,7 @@ namespace OreSome
             }
             else
             {
-                if ((angleTarget > angle && !pos) || (angleTarget < angle && pos))
+                if ((angleTarget > angle && !wrapped) || (angleTarget < angle && wrapped))
                 {
                     projBody.Rotation = (float)(angleTarget - MathHelper.PiOver2);
                 }

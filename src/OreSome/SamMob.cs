@@ -202,16 +202,16 @@ namespace OreSome
                     // Atan2 takes x first here, so the angle is measured from the +Y axis and
                     // pairs with Sin for X and Cos for Y further down. The vector points from the
                     // target to the mob.
-                    double rotationandle = Math.Atan2(xx, yy);
+                    double targetToMobAngle = Math.Atan2(xx, yy);
 
 
                     float ddx = mobBody.Position.X - target.Position.X;
                     float ddy = mobBody.Position.Y - target.Position.Y;
-                    double distan = Math.Sqrt(ddx * ddx + ddy * ddy);
+                    double targetDist = Math.Sqrt(ddx * ddx + ddy * ddy);
 
                     // Volleys only happen inside 800. Outside that range projCooldown is frozen
                     // rather than counted down.
-                    if (distan < 800)
+                    if (targetDist < 800)
                     {
                         if (projCooldown == 0)
                         {
@@ -283,7 +283,7 @@ namespace OreSome
                     }
 
                     //punching code
-                    if (distan < 240)
+                    if (targetDist < 240)
                     {
                         if (punchCooldown == 0)
                         {
@@ -320,8 +320,7 @@ namespace OreSome
                                 xxx = target.Position.X - punchingFist.Position.X;
                                 yyy = target.Position.Y - punchingFist.Position.Y;
                                 double slope2 = xxx / yyy;
-                                double rotationandle2 = Math.Atan2(xxx, yyy);
-                                int varr = 3800;
+                                double punchAngle = Math.Atan2(xxx, yyy);
 
 
                                 // Each axis is clamped to plus or minus 100, so the steering
@@ -366,7 +365,7 @@ namespace OreSome
                                         Vector2 f = new Vector2((float)xxx, (float)yyy) * 200;
                                         punchingFist.ApplyLinearImpulse(f);
                                         //set the rotation
-                                        punchingFist.Rotation = (float)(-rotationandle2);
+                                        punchingFist.Rotation = (float)(-punchAngle);
 
                                         Vector2 fistPosition = new Vector2(punchingFist.Position.X + cameraPositionX, punchingFist.Position.Y + cameraPositionY);
                                         ExtendedParticleEffect.Trigger(attack, ref fistPosition, 5f, punchingFist.Rotation, 10, default(Vector2), false, 1f);
@@ -380,9 +379,9 @@ namespace OreSome
                     // target straight below, the angle is PI, sin is 0 and cos is -1, and
                     // multiplying by -30 gives (0, 30), which is downward.
                     int multimod2 = -30;
-                    if (distan > 600)
+                    if (targetDist > 600)
                     {
-                        Vector2 tempV = new Vector2((int)(Math.Sin(rotationandle) * multimod2), (int)(Math.Cos(rotationandle) * multimod2));
+                        Vector2 tempV = new Vector2((int)(Math.Sin(targetToMobAngle) * multimod2), (int)(Math.Cos(targetToMobAngle) * multimod2));
                         mobBody.LinearVelocity = tempV;
                     }
                     else
@@ -397,7 +396,7 @@ namespace OreSome
                     xx2 = target.Position.X - mobBody.Position.X;
                     yy2 = target.Position.Y - mobBody.Position.Y;
                     double slope3 = xx2 / yy2;
-                    double rotationandle3 = Math.Atan2(xx2, yy2);
+                    double mobToTargetAngle = Math.Atan2(xx2, yy2);
                     // The pull on the fists is one tenth of the mob-to-target offset, scaled by
                     // 100 when applied.
                     Vector2 fistmod = new Vector2((float)xx2, (float)yy2) / 10;
@@ -494,10 +493,10 @@ namespace OreSome
             xx = b.Position.X - fist.Position.X;
             yy = b.Position.Y - fist.Position.Y;
             double slope2 = xx / yy;
-            double rotationandle2 = Math.Atan2(xx, yy);
-            int var = 2500;
+            double punchAngle = Math.Atan2(xx, yy);
+            int punchSpeed = 2500;
             // Each component is truncated to int before the vector is built.
-            Vector2 tempV = new Vector2((int)(Math.Sin(rotationandle2) * var), (int)(Math.Cos(rotationandle2) * var));
+            Vector2 tempV = new Vector2((int)(Math.Sin(punchAngle) * punchSpeed), (int)(Math.Cos(punchAngle) * punchSpeed));
             fist.LinearVelocity = tempV;
 
             punchCooldown = 200;
