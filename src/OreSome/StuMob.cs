@@ -301,16 +301,16 @@ namespace OreSome
                 }, ref ab);
                 if (target != null)
                 {
-                    double yDist;
-                    yDist = 0;
-                    yDist = -target.Position.X + mobBody.Position.X;
                     double xDist;
                     xDist = 0;
-                    xDist = -target.Position.Y + mobBody.Position.Y;
-                    // thexSlope is not used. It is also unsafe when xDist is 0, where the result
+                    xDist = -target.Position.X + mobBody.Position.X;
+                    double yDist;
+                    yDist = 0;
+                    yDist = -target.Position.Y + mobBody.Position.Y;
+                    // thexSlope is not used. It is also unsafe when yDist is 0, where the result
                     // is infinite or NaN. The angle comes from Atan2, which handles that case.
-                    double thexSlope = yDist / xDist;
-                    double theta = Math.Atan2(yDist, xDist);
+                    double thexSlope = xDist / yDist;
+                    double theta = Math.Atan2(xDist, yDist);
 
                     float xdist = this.mobBody.Position.X - target.Position.X;
                     float ydist = this.mobBody.Position.Y - target.Position.Y;
@@ -349,22 +349,14 @@ namespace OreSome
                             // recovery time.
                             if (punchCooldown > 110)
                             {
-                                yDist = 0;
-                                yDist = target.Position.X - punchingFist.Position.X;
                                 xDist = 0;
-                                xDist = target.Position.Y - punchingFist.Position.Y;
-                                thexSlope = yDist / xDist;
-                                double punchTheta = Math.Atan2(yDist, xDist);
+                                xDist = target.Position.X - punchingFist.Position.X;
+                                yDist = 0;
+                                yDist = target.Position.Y - punchingFist.Position.Y;
+                                thexSlope = xDist / yDist;
+                                double punchTheta = Math.Atan2(xDist, yDist);
                                  int speed = 3800;
 
-                                 if (yDist > 100)
-                                 {
-                                     yDist = 100;
-                                 }
-                                 if (yDist < -100)
-                                 {
-                                     yDist = -100;
-                                 }
                                  if (xDist > 100)
                                  {
                                      xDist = 100;
@@ -372,6 +364,14 @@ namespace OreSome
                                  if (xDist < -100)
                                  {
                                      xDist = -100;
+                                 }
+                                 if (yDist > 100)
+                                 {
+                                     yDist = 100;
+                                 }
+                                 if (yDist < -100)
+                                 {
+                                     yDist = -100;
                                  }
 
                                  // Reset before casting because the callback writes only when it
@@ -398,9 +398,8 @@ namespace OreSome
                                      lineofSight = true;
                                      // The direction was clamped to ±100 per axis, so the impulse
                                      // is at most 20000 per axis. For example, a target 300 right
-                                     // and 50 down gives (100, 50) * 200 = (20000, 10000). The
-                                     // names are swapped: yDist holds X and xDist holds Y.
-                                     Vector2 slope = new Vector2((float)yDist, (float)xDist) * 200;
+                                     // and 50 down gives (100, 50) * 200 = (20000, 10000).
+                                     Vector2 slope = new Vector2((float)xDist, (float)yDist) * 200;
                                      punchingFist.ApplyLinearImpulse(slope);
                                      punchingFist.Rotation = (float)(-punchTheta);
 
