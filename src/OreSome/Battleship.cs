@@ -49,7 +49,7 @@ namespace OreSome
                 {
                     if (clear == false)
                     {
-                        bt box = new bt();
+                        ClearanceQuery box = new ClearanceQuery();
 
                         // Square box centred on the candidate spot. For example, with clearance
                         // 600 at (1000, 2000) it spans (400, 1400) to (1600, 2600).
@@ -60,7 +60,7 @@ namespace OreSome
 
                         // The callback flags the box when any fixture in it has category Cat3 or
                         // Cat10.
-                        Global.world.QueryAABB(new Func<Fixture, bool>(box.adb), ref aabb);
+                        Global.world.QueryAABB(new Func<Fixture, bool>(box.FlagBlocker), ref aabb);
 
                         if (box.blocked == true)
                         {
@@ -248,7 +248,7 @@ namespace OreSome
 
                 // Seeded from the clock, so several freighters spawned within the same tick can
                 // get identical ore.
-                Random orer = new Random();
+                Random oreRandom = new Random();
 
                 if (own == BotOwner.OreQward)
                 {
@@ -258,11 +258,11 @@ namespace OreSome
                     {
                         // Next's upper bound is exclusive, so 100 to 299 blocks per frame here.
                         // Each of the four colours has a 4/16 chance.
-                        int howmuch = orer.Next(100, 300);
+                        int howmuch = oreRandom.Next(100, 300);
                         
                         for (int j = 0; j < howmuch; j++)
                         {
-                            int ore = orer.Next(0, 16);
+                            int ore = oreRandom.Next(0, 16);
                             Block go = new Block();
 
                             if (ore < 4)
@@ -298,11 +298,11 @@ namespace OreSome
                     {
                         // 200 to 379 blocks. Green, blue, yellow and red each get 4 in 20, and
                         // pink and cyan 2 in 20 each.
-                        int howmuch = orer.Next(200, 380);
+                        int howmuch = oreRandom.Next(200, 380);
 
                         for (int j = 0; j < howmuch; j++)
                         {
-                            int ore = orer.Next(0, 20);
+                            int ore = oreRandom.Next(0, 20);
                             Block go = new Block();
 
                             if (ore < 4)
@@ -346,11 +346,11 @@ namespace OreSome
                     {
                         // 300 to 379 blocks. Each of the eight colours has an equal 3 in 24
                         // chance.
-                        int howmuch = orer.Next(300, 380);
+                        int howmuch = oreRandom.Next(300, 380);
 
                         for (int j = 0; j < howmuch; j++)
                         {
-                            int ore = orer.Next(0, 24);
+                            int ore = oreRandom.Next(0, 24);
                             Block go = new Block();
 
                             if (ore < 3)
@@ -441,11 +441,11 @@ namespace OreSome
         /// Query callback for the clearance check. It flags the box only for collision categories
         /// Cat3 and Cat10.
         /// </summary>
-        private sealed class bt
+        private sealed class ClearanceQuery
         {
             public bool blocked;
 
-            public bool adb(Fixture fixture)
+            public bool FlagBlocker(Fixture fixture)
             {
                 if (fixture.CollisionCategories == Category.Cat3 || fixture.CollisionCategories == Category.Cat10)
                 {
