@@ -200,8 +200,8 @@ namespace OreSome
                 FRAME_CURRENTHEALTH = 1000;
                 FRAME_MAXHEALTH = 1000;
                 FRAME_ASSETNAME = FRAME_2CONNECTASSETNAME;
-                width = 70;
-                height = 40;
+                width = FRAME_2CONNECTWIDTH;
+                height = FRAME_2CONNECTHEIGHT;
             }
             else if (ft == FrameType.BlackHole)
             {
@@ -412,8 +412,8 @@ namespace OreSome
                 FRAME_CURRENTHEALTH = 2000;
                 FRAME_MAXHEALTH = 2000;
                 FRAME_ASSETNAME = FRAME_4CONNECTASSETNAME;
-                width = 160;
-                height = 160;
+                width = FRAME_4CONNECTWIDTH;
+                height = FRAME_4CONNECTHEIGHT;
                 FRAME_TYPE = ft;
             }
             else if (ft == FrameType.TwoCommand)
@@ -421,8 +421,8 @@ namespace OreSome
                 FRAME_CURRENTHEALTH = 2000;
                 FRAME_MAXHEALTH = 2000;
                 FRAME_ASSETNAME = FRAME_2COMMANDASSETNAME;
-                width = 140;
-                height = 40;
+                width = FRAME_2COMMANDWIDTH;
+                height = FRAME_2COMMANDHEIGHT;
             }
 
             else if (ft == FrameType.Freighter)
@@ -430,8 +430,8 @@ namespace OreSome
                 FRAME_CURRENTHEALTH = 1800;
                 FRAME_MAXHEALTH = 1800;
                 FRAME_ASSETNAME = FRAME_FREIGHTERASSETNAME;
-                width = 124;
-                height = 56;
+                width = FRAME_FREIGHTERWIDTH;
+                height = FRAME_FREIGHTERHEIGHT;
 
             }
 
@@ -440,8 +440,8 @@ namespace OreSome
                 FRAME_CURRENTHEALTH = 3000;
                 FRAME_MAXHEALTH = 3000;
                 FRAME_ASSETNAME = FRAME_BATTLEASSETNAME;
-                width = 160;
-                height = 129;
+                width = FRAME_BATTLEWIDTH;
+                height = FRAME_BATTLEHEIGHT;
 
             }
             else if (ft == FrameType.Solar)
@@ -482,8 +482,8 @@ namespace OreSome
                 FRAME_CURRENTHEALTH = 1000;
                 FRAME_MAXHEALTH = 1000;
                 FRAME_ASSETNAME = FRAME_LCONNECTASSETNAME;
-                width = 48;
-                height = 48;
+                width = FRAME_LCONNECTWIDTH;
+                height = FRAME_LCONNECTHEIGHT;
 
             }
 
@@ -492,8 +492,8 @@ namespace OreSome
                 FRAME_CURRENTHEALTH = 1200;
                 FRAME_MAXHEALTH = 1200;
                 FRAME_ASSETNAME = FRAME_YCONNECTASSETNAME;
-                width = 70;
-                height = 92;
+                width = FRAME_YCONNECTWIDTH;
+                height = FRAME_YCONNECTHEIGHT;
 
             }
 
@@ -502,8 +502,8 @@ namespace OreSome
                 FRAME_CURRENTHEALTH = 1200;
                 FRAME_MAXHEALTH = 1200;
                 FRAME_ASSETNAME = FRAME_TCONNECTASSETNAME;
-                width = 70;
-                height = 70;
+                width = FRAME_TCONNECTWIDTH;
+                height = FRAME_TCONNECTHEIGHT;
 
             }
 
