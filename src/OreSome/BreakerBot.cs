@@ -99,8 +99,7 @@ namespace OreSome
                             //Destroy Random Block on Planetoid
                             if (Global.PlanetoidList[i].Blocks.Count > 0)
                             {
-                                Random rand = beamRand;
-                                int block = rand.Next(0, Global.PlanetoidList[i].Blocks.Count);
+                                int block = beamRand.Next(0, Global.PlanetoidList[i].Blocks.Count);
 
                                 // BaseType must be exactly Block, so Block itself or deeper
                                 // subclasses are neither collected nor dropped.

@@ -335,7 +335,7 @@ namespace OreSome
             {
                 pList[i].asteroidImpulse = spawnModifier * 800;
                 pList[i].LoadContent(Global.content, Global.world);
-                float r = (float)(Math.PI * 2 * (double)rand.NextDouble());
+                float r = (float)(Math.PI * 2 * rand.NextDouble());
                 pList[i].circleBody.Rotation = r;
                 pList[i].circleBody.ApplyLinearImpulse(spawnModifier * pList[i].circleBody.Mass);
                 Global.PlanetoidList.Add(pList[i]);

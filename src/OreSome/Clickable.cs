@@ -85,7 +85,7 @@ namespace OreSome
                                         // The ore is added to the target before it is removed, so
                                         // it ends up in exactly one hopper.
                                         Global.BotList[j].Hopper.RemoveAt(k);
-                                        //For Attempted fix on Shielding bug
+                                        // A BouncerBot that receives ore rebuilds its shield 10 frames later.
                                         if (Global.BotList[i].GetType() == typeof(BouncerBot))
                                         {
                                             ((BouncerBot)Global.BotList[i]).reShieldCount = 10;

@@ -160,7 +160,7 @@ namespace OreSome
                         ((LineEmitter)emitter).Angle = rotation;
                         ((LineEmitter)emitter).ReleaseRotation = (float)(rotation - MathHelper.PiOver2);
                         ((LineEmitter)emitter).Length = 1;
-                        ((LineEmitter)emitter).ReleaseScale = (float)scale;
+                        ((LineEmitter)emitter).ReleaseScale = scale;
                     }
                 }
                 else if (mode == 5)
@@ -811,7 +811,7 @@ namespace OreSome
                         ((LineEmitter)emitter).Angle = rotation;
                         ((LineEmitter)emitter).ReleaseRotation = (float)(rotation - MathHelper.PiOver2);
                         ((LineEmitter)emitter).Length = 1;
-                        ((LineEmitter)emitter).ReleaseScale = (float)scale;
+                        ((LineEmitter)emitter).ReleaseScale = scale;
                     }
                 }
                 else if (mode == 54)

@@ -1262,8 +1262,8 @@ namespace OreSome
                         }
                     }
 
-                    x1 = (float)target.Position.X - (float)frameBody.Position.X;
-                    y1 = (float)target.Position.Y - (float)frameBody.Position.Y;
+                    x1 = target.Position.X - frameBody.Position.X;
+                    y1 = target.Position.Y - frameBody.Position.Y;
                     // The beam angle comes from -atan(x / y) plus a quarter turn. It sets the
                     // line's direction only, so the sign of the offset does not matter here.
                     theta = -(float)Math.Atan((double)(x1 / y1));

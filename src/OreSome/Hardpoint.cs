@@ -258,8 +258,8 @@ namespace OreSome
 
                             if (fixture.CollisionCategories == Category.Cat5 || enemyBot)
                             {
-                                float dx = (float)fixture.Body.Position.X - (float)Position.X;
-                                float dy = (float)fixture.Body.Position.Y - (float)Position.Y;
+                                float dx = fixture.Body.Position.X - Position.X;
+                                float dy = fixture.Body.Position.Y - Position.Y;
                                 // The zap effect is drawn at the midpoint of the line to the
                                 // target, stretched to the full distance d.
                                 float rotation = (float)-Math.Atan(dx/dy);

@@ -256,8 +256,8 @@ namespace OreSome
                             {
                                 double xd = (double)(Global.FrameList[i].frameBody.Position.X - testX);
                                 double yd = (double)(Global.FrameList[i].frameBody.Position.Y - testY);
-                                double dis = Math.Sqrt((double)(xd * xd) + (double)(yd * yd));
-                                if (dis < (double)700)
+                                double dis = Math.Sqrt(xd * xd + yd * yd);
+                                if (dis < 700)
                                 {
                                     antiSpawnFound = true;
                                 }
@@ -354,8 +354,8 @@ namespace OreSome
                             {
                                 double xd = (double)(Global.FrameList[i].frameBody.Position.X - testX);
                                 double yd = (double)(Global.FrameList[i].frameBody.Position.Y - testY);
-                                double dis = Math.Sqrt((double)(xd * xd) + (double)(yd * yd));
-                                if (dis < (double)700)
+                                double dis = Math.Sqrt(xd * xd + yd * yd);
+                                if (dis < 700)
                                 {
                                     antiSpawnFound = true;
                                 }
@@ -436,8 +436,8 @@ namespace OreSome
                                 {
                                     double xd = (double)(Global.FrameList[i].frameBody.Position.X - testX);
                                     double yd = (double)(Global.FrameList[i].frameBody.Position.Y - testY);
-                                    double dis = Math.Sqrt((double)(xd * xd) + (double)(yd * yd));
-                                    if (dis < (double)700)
+                                    double dis = Math.Sqrt(xd * xd + yd * yd);
+                                    if (dis < 700)
                                     {
                                         antiSpawnFound = true;
                                     }
@@ -477,8 +477,8 @@ namespace OreSome
                                 {
                                     double xd = (double)(Global.FrameList[i].frameBody.Position.X - testX);
                                     double yd = (double)(Global.FrameList[i].frameBody.Position.Y - testY);
-                                    double dis = Math.Sqrt((double)(xd * xd) + (double)(yd * yd));
-                                    if (dis < (double)700)
+                                    double dis = Math.Sqrt(xd * xd + yd * yd);
+                                    if (dis < 700)
                                     {
                                         antiSpawnFound = true;
                                     }
@@ -504,8 +504,8 @@ namespace OreSome
                                 {
                                     double xd = (double)(Global.FrameList[i].frameBody.Position.X - testX);
                                     double yd = (double)(Global.FrameList[i].frameBody.Position.Y - testY);
-                                    double dis = Math.Sqrt((double)(xd * xd) + (double)(yd * yd));
-                                    if (dis < (double)700)
+                                    double dis = Math.Sqrt(xd * xd + yd * yd);
+                                    if (dis < 700)
                                     {
                                         antiSpawnFound = true;
                                     }
@@ -545,8 +545,8 @@ namespace OreSome
                                 {
                                     double xd = (double)(Global.FrameList[i].frameBody.Position.X - testX);
                                     double yd = (double)(Global.FrameList[i].frameBody.Position.Y - testY);
-                                    double dis = Math.Sqrt((double)(xd * xd) + (double)(yd * yd));
-                                    if (dis < (double)700)
+                                    double dis = Math.Sqrt(xd * xd + yd * yd);
+                                    if (dis < 700)
                                     {
                                         antiSpawnFound = true;
                                     }
@@ -582,8 +582,8 @@ namespace OreSome
                                 {
                                     double xd = (double)(Global.FrameList[i].frameBody.Position.X - testX);
                                     double yd = (double)(Global.FrameList[i].frameBody.Position.Y - testY);
-                                    double dis = Math.Sqrt((double)(xd * xd) + (double)(yd * yd));
-                                    if (dis < (double)700)
+                                    double dis = Math.Sqrt(xd * xd + yd * yd);
+                                    if (dis < 700)
                                     {
                                         antiSpawnFound = true;
                                     }
@@ -609,8 +609,8 @@ namespace OreSome
                                 {
                                     double xd = (double)(Global.FrameList[i].frameBody.Position.X - testX);
                                     double yd = (double)(Global.FrameList[i].frameBody.Position.Y - testY);
-                                    double dis = Math.Sqrt((double)(xd * xd) + (double)(yd * yd));
-                                    if (dis < (double)700)
+                                    double dis = Math.Sqrt(xd * xd + yd * yd);
+                                    if (dis < 700)
                                     {
                                         antiSpawnFound = true;
                                     }
@@ -649,8 +649,8 @@ namespace OreSome
                                 {
                                     double xd = (double)(Global.FrameList[i].frameBody.Position.X - testX);
                                     double yd = (double)(Global.FrameList[i].frameBody.Position.Y - testY);
-                                    double dis = Math.Sqrt((double)(xd * xd) + (double)(yd * yd));
-                                    if (dis < (double)700)
+                                    double dis = Math.Sqrt(xd * xd + yd * yd);
+                                    if (dis < 700)
                                     {
                                         antiSpawnFound = true;
                                     }
@@ -686,8 +686,8 @@ namespace OreSome
                                 {
                                     double xd = (double)(Global.FrameList[i].frameBody.Position.X - testX);
                                     double yd = (double)(Global.FrameList[i].frameBody.Position.Y - testY);
-                                    double dis = Math.Sqrt((double)(xd * xd) + (double)(yd * yd));
-                                    if (dis < (double)700)
+                                    double dis = Math.Sqrt(xd * xd + yd * yd);
+                                    if (dis < 700)
                                     {
                                         antiSpawnFound = true;
                                     }
@@ -713,8 +713,8 @@ namespace OreSome
                                 {
                                     double xd = (double)(Global.FrameList[i].frameBody.Position.X - testX);
                                     double yd = (double)(Global.FrameList[i].frameBody.Position.Y - testY);
-                                    double dis = Math.Sqrt((double)(xd * xd) + (double)(yd * yd));
-                                    if (dis < (double)700)
+                                    double dis = Math.Sqrt(xd * xd + yd * yd);
+                                    if (dis < 700)
                                     {
                                         antiSpawnFound = true;
                                     }
