@@ -161,8 +161,11 @@ namespace OreSome.Tests
                 Body f = claw.frameBody;
                 callback.init = f.Position + new Vector2((float)Math.Sin(f.Rotation + Math.PI) * callback.h, -(float)Math.Cos(f.Rotation + Math.PI) * callback.h);
 
-                // Off-screen bodies are disabled and out of queries, so take planetoids in view, each alone in its box.
-                Body[] planets = Global.PlanetoidList.Select(p => p.circleBody).Where(b => b.Enabled && Catchable(b).SequenceEqual(new[] { b })).Take(2).ToArray();
+                // Off-screen bodies are disabled and out of queries: enable every planetoid and star, as if in view,
+                // and take planetoids each alone in its box.
+                foreach (Body b in Global.PlanetoidList.Select(p => p.circleBody).Concat(Global.StarList.Select(s => s.circleBody)))
+                    b.Enabled = true;
+                Body[] planets = Global.PlanetoidList.Select(p => p.circleBody).Where(b => Catchable(b).SequenceEqual(new[] { b })).Take(2).ToArray();
                 Body planet = planets[0];
                 Body bot = Global.BotList[0].botBody;
                 foreach (Body body in new[] { planet, planet, bot })

@@ -178,10 +178,13 @@ namespace OreSome.Tests
 
             // Past the west rim the selected bot's cell index is negative: no sector, and the rim's name.
             Bot builder = Global.BotList[0];
+            (Vector2 home, bool selected) = (builder.botBody.Position, builder.isSelected);
             builder.isSelected = true;
             builder.botBody.Position = new Vector2(-150000, 0);
             game.Step(2);
             Assert.Equal("Beyond the Outer Rim", Global.sector);
+            (builder.botBody.Position, builder.isSelected) = (home, selected);
+            game.Step(2);
         }
 
         [Fact]
