@@ -37,7 +37,6 @@ namespace GameStateManagement
         /// Not read or written in this file.
         /// </summary>
         static int startingRes;
-        static SharedSaveDevice previousSaveDevice;
         
         MouseState aPrevMouse;
 
@@ -283,9 +282,9 @@ namespace GameStateManagement
 
             // Create a SaveDevice component and add it to the Game
             SharedSaveDevice saveDevice = new SharedSaveDevice();
-            if (previousSaveDevice != null)
-                ScreenManager.Game.Components.Remove(previousSaveDevice);
-            previousSaveDevice = saveDevice;
+            if (OptionsMenuScreen.previousSaveDevice != null)
+                ScreenManager.Game.Components.Remove(OptionsMenuScreen.previousSaveDevice);
+            OptionsMenuScreen.previousSaveDevice = saveDevice;
             (ScreenManager.Game).Components.Add(saveDevice);
 
             // Device chooser related logic

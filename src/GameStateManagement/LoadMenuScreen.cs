@@ -72,7 +72,6 @@ namespace GameStateManagement
         /// Set nowhere in this class.
         /// </summary>
         static int startingRes;
-        static SharedSaveDevice previousSaveDevice;
         /// <summary>
         /// Event handler for when the Load Last Auto Save menu entry is selected.
         /// </summary>
@@ -164,9 +163,9 @@ namespace GameStateManagement
         {
             EasyStorageSettings.SetSupportedLanguages(Language.French, Language.Spanish);
             SharedSaveDevice storageDevice = new SharedSaveDevice();
-            if (previousSaveDevice != null)
-                ScreenManager.Game.Components.Remove(previousSaveDevice);
-            previousSaveDevice = storageDevice;
+            if (OptionsMenuScreen.previousSaveDevice != null)
+                ScreenManager.Game.Components.Remove(OptionsMenuScreen.previousSaveDevice);
+            OptionsMenuScreen.previousSaveDevice = storageDevice;
             ScreenManager.Game.Components.Add(storageDevice);
 
             // Force makes the device selector come back after a cancel or disconnect instead of

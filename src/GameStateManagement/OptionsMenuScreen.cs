@@ -60,7 +60,10 @@ namespace GameStateManagement
         /// </summary>
         static int currentQuality = OreSome.Global.lowQuality==true ? 0 : 1;
         static int startingRes;
-        static SharedSaveDevice previousSaveDevice;
+        /// <summary>
+        /// The save device component that the last SaveLoadSetup of a menu screen added, which the next one replaces.
+        /// </summary>
+        internal static SharedSaveDevice previousSaveDevice;
 
         #endregion
 

@@ -18,7 +18,6 @@ namespace GameStateManagement
         MenuEntry save2MenuEntry;
         MenuEntry save3MenuEntry;
         MenuEntry savePlanEntry;
-        static SharedSaveDevice previousSaveDevice;
 
         #endregion
 
@@ -138,9 +137,9 @@ namespace GameStateManagement
 
             SharedSaveDevice saveDevice =
                 new SharedSaveDevice();
-            if (previousSaveDevice != null)
-                ScreenManager.Game.Components.Remove(previousSaveDevice);
-            previousSaveDevice = saveDevice;
+            if (OptionsMenuScreen.previousSaveDevice != null)
+                ScreenManager.Game.Components.Remove(OptionsMenuScreen.previousSaveDevice);
+            OptionsMenuScreen.previousSaveDevice = saveDevice;
             (ScreenManager.Game.Components).Add(saveDevice);
 
             // Cancelling the device prompt or disconnecting the device makes the player pick a
