@@ -578,8 +578,8 @@ namespace OreSome
                 middlepiece.Add(new Vector2(28, -21));
                 middlepiece.Add(new Vector2(28, 21));
                 middlepiece.Add(new Vector2(-13, 21));
-                middlepiece.Add(new Vector2(-28, 46));
                 middlepiece.Add(new Vector2(-13, 46));
+                middlepiece.Add(new Vector2(-28, 46));
 
                 List<Vertices> middleschematic = EarclipDecomposer.ConvexPartition(middlepiece);
                 frameBody = BodyFactory.CreateCompoundPolygon(Global.world, middleschematic, 1f);

@@ -130,6 +130,17 @@ namespace OreSome.Tests
         }
 
         [Fact]
+        public void TheYConnectorBodyCoversItsWholeOutline()
+        {
+            game.StartSession(fresh: true);
+            Frame frame = new Frame(0, 0, FrameType.YConnect);
+            frame.LoadContent(Global.content, Global.world, 0);
+            // A 15 x 92 bar and a 41 x 42 stem at density 1, made ten times heavier.
+            Assert.Equal(10 * (15 * 92 + 41 * 42), frame.frameBody.Mass, 1);
+            Global.world.RemoveBody(frame.frameBody);
+        }
+
+        [Fact]
         public void StorySetupPlacesItsCanistersAroundTheStartOnlyOnce()
         {
             game.StartSession(fresh: true);
