@@ -845,9 +845,10 @@ namespace OreSome
         }
 
         /// <summary>
-        /// Removes the planetoid at index i when it is too close to another. Counting i down means
-        /// a removal never shifts the indices still to visit, and the remove flag stops a second
-        /// removal for the same i. Global.BotList must hold at least one entry.
+        /// Removes the planetoid at index i when another lies within half of its diameter or 1.5
+        /// of the other's diameters, or the BuildBot lies within 1.5 of its diameters. Counting i
+        /// down means a removal never shifts the indices still to visit, and the remove flag stops
+        /// a second removal for the same i. Global.BotList must hold at least one entry.
         /// </summary>
         private static List<Planetoid> RemoveTouching(List<Planetoid> pl)
         {
@@ -861,10 +862,10 @@ namespace OreSome
                         float X = pl[i].Position.X - pl[j].Position.X;
                         float Y = pl[i].Position.Y - pl[j].Position.Y;
                         double dis = Math.Sqrt(X * X + Y * Y);
-                        float X2 = Global.BotList[0].Position.X - pl[j].Position.X;
-                        float Y2 = Global.BotList[0].Position.Y - pl[j].Position.Y;
-                        double dis2 = Math.Sqrt(X * X + Y * Y);
-                        if (dis < pl[i].diameter / 2 || dis < pl[j].diameter / 2 || dis2 < pl[j].diameter * 1.5f)
+                        float X2 = Global.BotList[0].Position.X - pl[i].Position.X;
+                        float Y2 = Global.BotList[0].Position.Y - pl[i].Position.Y;
+                        double dis2 = Math.Sqrt(X2 * X2 + Y2 * Y2);
+                        if (dis < pl[i].diameter / 2 || dis < pl[j].diameter * 1.5f || dis2 < pl[i].diameter * 1.5f)
                         {
                             remove = true;
                             pl.RemoveAt(i);

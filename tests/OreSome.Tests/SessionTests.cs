@@ -33,18 +33,19 @@ namespace OreSome.Tests
         }
 
         [Fact]
-        public void TheStartRegionHoldsNoStarWithinOneAndAHalfDiametersOfTheBuildBot()
+        public void TheStartRegionHoldsNoStarOrPlanetoidWithinOneAndAHalfDiametersOfTheBuildBot()
         {
             game.StartSession(fresh: true);
             try
             {
                 Vector2 start = Global.BotList[0].Position;
-                for (int round = 0; round < 10; round++)
+                for (int round = 0; round < 30; round++)
                 {
                     // The bot's first update generates its sector, the central one, around (0, 0).
-                    int before = Global.StarList.Count;
+                    int before = Global.StarList.Count, planetoids = Global.PlanetoidList.Count;
                     RegionGenerator.GenerateRegion(0, 0, RegionGenerator.RegionType.Central);
                     Assert.All(Global.StarList.Skip(before), s => Assert.True(Vector2.Distance(s.Position, start) >= s.diameter * 1.5f));
+                    Assert.All(Global.PlanetoidList.Skip(planetoids), p => Assert.True(Vector2.Distance(p.Position, start) >= p.diameter * 1.5f));
                 }
             }
             finally
