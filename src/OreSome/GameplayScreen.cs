@@ -3219,7 +3219,7 @@ namespace OreSome
                     Global.controlPoint.currentChannel = 0;
             }
 
-            if (!w && Global.BotList.Count > 0)
+            if (!w && !Global.controlMode && Global.BotList.Count > 0)
             {
                 Global.BotList[0].isSelected = true;
                 // Nebula effects are terminated whenever this fallback selection runs.

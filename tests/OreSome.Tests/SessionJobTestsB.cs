@@ -234,6 +234,7 @@ namespace OreSome.Tests
             Assert.Same(command, pilot.dock.parentFrame);
             Tap(game, Keys.T);
             Assert.True(Global.controlMode);
+            Assert.False(Global.BotList[0].isSelected);
 
             Tap(game, Keys.D3);
             Assert.Equal(3, Global.controlPoint.currentChannel);
