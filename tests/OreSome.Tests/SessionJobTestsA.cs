@@ -143,7 +143,7 @@ namespace OreSome.Tests
 
             GameFixture.HoldKeys(KeyControls.forwardThrust);
             game.Step(30);
-            Assert.True(builder.botBody.Position.X - start.X > 10);
+            Assert.True(builder.botBody.LinearVelocity.X > 10);
             Assert.InRange(builder.botBody.Position.Y - start.Y, -2, 2);
 
             GameFixture.HoldKeys(KeyControls.turnLeft);

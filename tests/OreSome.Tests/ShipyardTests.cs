@@ -152,6 +152,8 @@ namespace OreSome.Tests
                 FakeMouse.Wheel(-1);
                 game.Step(2);
             }
+            // The wheel zooms the view as well, 0.01 a frame, so the zoom is left to settle.
+            game.Step(30);
             Click(Centre(item));
             Assert.False(box.expanded);
             Assert.Equal(label, box.Label);
