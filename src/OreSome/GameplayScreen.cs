@@ -3227,7 +3227,7 @@ namespace OreSome
                 {
                     Global.NebulaeList[i].neb.Terminate();
                 }
-                if (Global.botCamLock && !Global.controlMode)
+                if (Global.botCamLock)
                 {
                     Global.selectedBot = Global.BotList[0];
                     // Lock-on camera from world = screen - 2 * camera at zoom 1: camera = -(pos -
